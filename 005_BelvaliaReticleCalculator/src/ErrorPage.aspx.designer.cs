@@ -1,0 +1,7 @@
+namespace Belvalia.ReticleCalculator
+{
+    public partial class ErrorPage
+    {
+        protected global::System.Web.UI.WebControls.Literal SystemErrorMessage;
+    }
+}

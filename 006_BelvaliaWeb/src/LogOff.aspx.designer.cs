@@ -1,0 +1,7 @@
+namespace Belvalia.Web
+{
+    public partial class LogOff
+    {
+        protected global::System.Web.UI.WebControls.Literal LogOffMessage;
+    }
+}
