@@ -66,6 +66,7 @@ start() {
   database
   nohup dotnet stubs/SqlServer/bin/Release/SqlServer.dll --port $SQLSERVER_PORT --mysql "$MYSQL" >"$OUT/log/sqlserver.log" 2>&1 &
   echo $! > "$OUT/sqlserver.pid"
+  for i in $(seq 1 30); do (echo > /dev/tcp/127.0.0.1/$SQLSERVER_PORT) 2>/dev/null && break; sleep 1; done
   [ -f "$OUT/admin/web.config" ] || return 0
   fastcgi admin $ADMIN_FASTCGI_PORT
   fastcgi calculator $CALCULATOR_FASTCGI_PORT
