@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Belvalia.WebLibrary;
 using Belvalia.SharedLibrary.Resources;
+using General = Belvalia.SharedLibrary.Resources.General;
 using Belvalia.Controls;
 
 namespace Belvalia.Main

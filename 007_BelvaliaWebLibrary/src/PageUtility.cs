@@ -50,22 +50,22 @@ namespace Belvalia.WebLibrary
                 cssClass = "PageText";
             }
 
-            else if (pageTextType == SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Label)
+            else if (pageTextType == SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.LabelLarge)
             {
                 cssClass = "LabelLarge";
             }
 
-            else if (pageTextType == SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Title)
+            else if (pageTextType == SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.PageTitle)
             {
                 cssClass = "PageTitle";
             }
 
-            else if (pageTextType == SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Regular)
+            else if (pageTextType == SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.LabelForText)
             {
                 cssClass = "LabelForText";
             }
 
-            else if (pageTextType == SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Important)
+            else if (pageTextType == SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.PageTextImportant)
             {
                 cssClass = "PageTextImportant";
             }

@@ -33,10 +33,10 @@ namespace Belvalia.WebLibrary
         private bool _HasMenu = false;
         private bool _IsAuthenticatedPage = false;
         /// <summary>
-        /// By default view state is held in the session rather than the page, which keeps pages
-        /// small but ties them to a live session.
+        /// By default view state travels in the page: Mono's SessionPageStatePersister is not
+        /// implemented (its constructor throws NotImplementedException).
         /// </summary>
-        private bool _ViewStateInSession = true;
+        private bool _ViewStateInSession = false;
 
         #endregion
 

@@ -6,6 +6,7 @@ using Belvalia.SharedLibrary;
 using Belvalia.SharedLibrary.Enumerations;
 using Belvalia.SharedLibrary.Resources.Controls;
 using Belvalia.WebLibrary;
+using General = Belvalia.SharedLibrary.Enumerations.General;
 
 namespace Belvalia.Controls
 {
@@ -338,7 +339,7 @@ namespace Belvalia.Controls
             _DialogMessageToolTip = dialogToolTip;
             // The CSS class name "PageDialogMessage" is passed so the message text takes that
             // styling.
-            DialogMessage.Text = PageUtility.GetGeneralPageText(_DialogMessageText, _DialogMessageToolTip, General.GeneralPageTextTypeOption.Normal, "PageDialogMessage");
+            DialogMessage.Text = PageUtility.GetGeneralPageText(_DialogMessageText, _DialogMessageToolTip, General.GeneralPageTextTypeOption.PageText, "PageDialogMessage");
 
             // The backing field is set directly, so the DialogWindowSize setter logic does not
             // run; the branches below repeat the sizing.

@@ -1,6 +1,7 @@
 using System;
 using Belvalia.SharedLibrary.Enumerations;
 using Belvalia.WebLibrary;
+using General = Belvalia.SharedLibrary.Enumerations.General;
 
 namespace Belvalia.Controls
 {
@@ -26,7 +27,7 @@ namespace Belvalia.Controls
                 // Two non-breaking spaces go before the displayed title only; the raw value is
                 // passed as the second argument. The literal is written at once, so the control
                 // must already exist when this is set.
-                PageTitleDisplay.Text = PageUtility.GetGeneralPageText("&nbsp;&nbsp;" + value, value, General.GeneralPageTextTypeOption.Center, string.Empty);
+                PageTitleDisplay.Text = PageUtility.GetGeneralPageText("&nbsp;&nbsp;" + value, value, General.GeneralPageTextTypeOption.PageTitle, string.Empty);
             }
         }
 

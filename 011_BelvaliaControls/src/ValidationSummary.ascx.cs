@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Belvalia.ModelLayer.Models.General;
-using Belvalia.SharedLibrary.Definitions.Model;
 using Belvalia.SharedLibrary.Enumerations.General;
 using Belvalia.SharedLibrary.Resources.Controls;
-using Belvalia.SharedLibrary.Tokenization;
 using Belvalia.WebLibrary;
 
 namespace Belvalia.Controls {
@@ -178,7 +176,7 @@ namespace Belvalia.Controls {
                 // piece.
                 individualMessages = validationMessages.Split('|');
                 for (int i = 0; i <= individualMessages.GetUpperBound(0); i++) {
-                    vMessage = new ValidationMessage(individualMessages[i], ValidationTypeOption.ERROR);
+                    vMessage = new ValidationMessage(individualMessages[i], ValidationTypeOption.Error);
                     _ValidationMessageList.Add(vMessage);
                 }
             }
@@ -199,7 +197,7 @@ namespace Belvalia.Controls {
                 // success messages.
                 individualMessages = validationMessages.Split('|');
                 for (int i = 0; i <= individualMessages.GetUpperBound(0); i++) {
-                    vMessage = new ValidationMessage(individualMessages[i], ValidationTypeOption.SUCCESS);
+                    vMessage = new ValidationMessage(individualMessages[i], ValidationTypeOption.Success);
                     _ValidationMessageList.Add(vMessage);
                 }
             }
@@ -220,7 +218,7 @@ namespace Belvalia.Controls {
                 // standard messages.
                 individualMessages = validationMessages.Split('|');
                 for (int i = 0; i <= individualMessages.GetUpperBound(0); i++) {
-                    vMessage = new ValidationMessage(individualMessages[i], ValidationTypeOption.STANDARD);
+                    vMessage = new ValidationMessage(individualMessages[i], ValidationTypeOption.Standard);
                     _ValidationMessageList.Add(vMessage);
                 }
             }
@@ -295,31 +293,31 @@ namespace Belvalia.Controls {
                     // carry a "[ValidationListId]" placeholder. A message whose type is none of
                     // the three known types adds nothing.
                     if (String.IsNullOrEmpty(currentMessage.ValidationListId)) {
-                        if (currentMessage.ValidationType == ValidationTypeOption.ERROR) {
+                        if (currentMessage.ValidationType == ValidationTypeOption.Error) {
                             PageValidationSummary.Text = PageValidationSummary.Text + TextAndLabels.ValidationSummary_ValidationError;
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationTitle]", currentMessage.ValidationText);
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationText]", currentMessage.ValidationText);
-                        } else if (currentMessage.ValidationType == ValidationTypeOption.SUCCESS) {
+                        } else if (currentMessage.ValidationType == ValidationTypeOption.Success) {
                             PageValidationSummary.Text = PageValidationSummary.Text + TextAndLabels.ValidationSummary_ValidationSuccess;
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationTitle]", currentMessage.ValidationText);
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationText]", currentMessage.ValidationText);
-                        } else if (currentMessage.ValidationType == ValidationTypeOption.STANDARD) {
+                        } else if (currentMessage.ValidationType == ValidationTypeOption.Standard) {
                             PageValidationSummary.Text = PageValidationSummary.Text + TextAndLabels.ValidationSummary_ValidationStandard;
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationTitle]", currentMessage.ValidationText);
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationText]", currentMessage.ValidationText);
                         }
                     } else {
-                        if (currentMessage.ValidationType == ValidationTypeOption.ERROR) {
+                        if (currentMessage.ValidationType == ValidationTypeOption.Error) {
                             PageValidationSummary.Text = PageValidationSummary.Text + TextAndLabels.ValidationSummary_ValidationErrorWithId;
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationTitle]", currentMessage.ValidationText);
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationText]", currentMessage.ValidationText);
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationListId]", currentMessage.ValidationListId);
-                        } else if (currentMessage.ValidationType == ValidationTypeOption.SUCCESS) {
+                        } else if (currentMessage.ValidationType == ValidationTypeOption.Success) {
                             PageValidationSummary.Text = PageValidationSummary.Text + TextAndLabels.ValidationSummary_ValidationSuccessWithId;
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationTitle]", currentMessage.ValidationText);
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationText]", currentMessage.ValidationText);
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationListId]", currentMessage.ValidationListId);
-                        } else if (currentMessage.ValidationType == ValidationTypeOption.STANDARD) {
+                        } else if (currentMessage.ValidationType == ValidationTypeOption.Standard) {
                             PageValidationSummary.Text = PageValidationSummary.Text + TextAndLabels.ValidationSummary_ValidationStandardWithId;
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationTitle]", currentMessage.ValidationText);
                             PageValidationSummary.Text = PageValidationSummary.Text.Replace("[ValidationText]", currentMessage.ValidationText);

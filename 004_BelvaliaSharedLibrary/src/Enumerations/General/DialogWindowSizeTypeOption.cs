@@ -22,6 +22,10 @@ namespace Belvalia.SharedLibrary.Enumerations.General
         /// a large window for dialogs with more info than a standard dialog window can display
         /// </summary>
         Large = 3,        
+        /// <summary>
+        /// an extra large window (800x500) for dialogs with long content
+        /// </summary>
+        ExtraLarge = 4,
         #endregion
     }
 }

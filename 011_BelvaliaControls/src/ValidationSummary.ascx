@@ -1,0 +1,2 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="ValidationSummary.ascx.cs" Inherits="Belvalia.Controls.ValidationSummary" %>
+<asp:Literal ID="PageValidationSummary" runat="server" />
