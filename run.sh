@@ -4,16 +4,19 @@
 #   ./run.sh start   build, then start MariaDB, the SQL Server stand-in, FastCGI and nginx
 #   ./run.sh stop    stop what start started
 #   ./run.sh test    install what is missing, start, run the tests, stop
+# BELVALIA_PORT_OFFSET=N runs a second copy of the sites (out-N/, ports + N) on the database and
+# stand-in that a plain start has already started.
 set -eu
 cd "$(dirname "$0")"
 ROOT=$(pwd)
-OUT=$ROOT/out
+P=${BELVALIA_PORT_OFFSET:-0}
+OUT=$ROOT/out; [ "$P" = 0 ] || OUT=$ROOT/out-$P
 # Ports, all on 127.0.0.1
-ADMIN_PORT=8080
-CALCULATOR_PORT=8081
+ADMIN_PORT=$((8080 + P))
+CALCULATOR_PORT=$((8081 + P))
+ADMIN_FASTCGI_PORT=$((9080 + P))
+CALCULATOR_FASTCGI_PORT=$((9081 + P))
 SQLSERVER_PORT=14330
-ADMIN_FASTCGI_PORT=9080
-CALCULATOR_FASTCGI_PORT=9081
 MYSQL="Server=127.0.0.1;Port=3306;Database=belvalia;User ID=belvalia;Password=belvalia"
 export MONO_IOMAP=all
 
@@ -29,6 +32,9 @@ install() {
 }
 
 build() {
+  # one build at a time: copies of the sites share the projects' bin/ and obj/
+  exec 9>"${TMPDIR:-/tmp}/belvalia-build.lock"
+  flock 9
   dotnet build Belvalia.slnx -c Release -v q -nologo
   rm -rf "$OUT"; mkdir -p "$OUT"
   site admin 006_BelvaliaWeb ""
@@ -36,6 +42,13 @@ build() {
   site admin 002_BelvaliaMain Main
   site admin 011_BelvaliaControls Controls
   site calculator 005_BelvaliaReticleCalculator ""
+  # jQuery UI, with the jQuery it needs, from the npm registry
+  if [ -d "$OUT/admin/Main/Scripts" ]; then
+    npm install --no-save --no-audit --no-fund --prefix "$OUT/npm" jquery@3 jquery-ui@1 >/dev/null
+    cat "$OUT"/npm/node_modules/jquery/dist/jquery.min.js "$OUT"/npm/node_modules/jquery-ui/dist/jquery-ui.min.js \
+      > "$OUT/admin/Main/Scripts/jquery-ui.min.js"
+  fi
+  flock -u 9
 }
 
 # site NAME FOLDER SUBDIR: copies the folder's markup and static files and its assemblies
@@ -62,14 +75,21 @@ EOF
 start() {
   build
   mkdir -p "$OUT/log"
-  [ -d database ] || return 0
-  database
-  nohup dotnet stubs/SqlServer/bin/Release/SqlServer.dll --port $SQLSERVER_PORT --mysql "$MYSQL" >"$OUT/log/sqlserver.log" 2>&1 &
-  echo $! > "$OUT/sqlserver.pid"
-  for i in $(seq 1 30); do (echo > /dev/tcp/127.0.0.1/$SQLSERVER_PORT) 2>/dev/null && break; sleep 1; done
-  [ -f "$OUT/admin/web.config" ] || return 0
-  fastcgi admin $ADMIN_FASTCGI_PORT
-  fastcgi calculator $CALCULATOR_FASTCGI_PORT
+  if [ "$P" = 0 ]; then
+    database
+    nohup dotnet stubs/SqlServer/bin/Release/SqlServer.dll --port $SQLSERVER_PORT --mysql "$MYSQL" >"$OUT/log/sqlserver.log" 2>&1 &
+    echo $! > "$OUT/sqlserver.pid"
+    for i in $(seq 1 30); do (echo > /dev/tcp/127.0.0.1/$SQLSERVER_PORT) 2>/dev/null && break; sleep 1; done
+  fi
+  local servers=""
+  for s in "admin $ADMIN_PORT $ADMIN_FASTCGI_PORT" "calculator $CALCULATOR_PORT $CALCULATOR_FASTCGI_PORT"; do
+    set -- $s
+    [ -f "$OUT/$1/web.config" ] || continue
+    nohup fastcgi-mono-server4 /applications=/:"$OUT/$1" /socket=tcp:127.0.0.1:$3 >"$OUT/log/$1.log" 2>&1 &
+    echo $! > "$OUT/$1.pid"
+    servers="$servers $(server "$@")"
+  done
+  [ -n "$servers" ] || return 0
   cat > "$OUT/nginx.conf" <<EOF
 pid $OUT/nginx.pid;
 error_log $OUT/log/nginx.log;
@@ -77,21 +97,16 @@ events { }
 http {
   access_log off;
   client_max_body_size 20m;
-$(server admin $ADMIN_PORT $ADMIN_FASTCGI_PORT)
-$(server calculator $CALCULATOR_PORT $CALCULATOR_FASTCGI_PORT)
+  $servers
 }
 EOF
   nginx -c "$OUT/nginx.conf"
   for port in $ADMIN_PORT $CALCULATOR_PORT; do
     for i in $(seq 1 60); do curl -s -o /dev/null "http://127.0.0.1:$port/" && break; sleep 1; done
   done
-  echo "Admin site:      http://127.0.0.1:$ADMIN_PORT/"
-  echo "Calculator site: http://127.0.0.1:$CALCULATOR_PORT/"
-}
-
-fastcgi() {
-  nohup fastcgi-mono-server4 /applications=/:"$OUT/$1" /socket=tcp:127.0.0.1:$2 >"$OUT/log/$1.log" 2>&1 &
-  echo $! > "$OUT/$1.pid"
+  [ -f "$OUT/admin.pid" ] && echo "Admin site:      http://127.0.0.1:$ADMIN_PORT/"
+  [ -f "$OUT/calculator.pid" ] && echo "Calculator site: http://127.0.0.1:$CALCULATOR_PORT/"
+  return 0
 }
 
 server() {
@@ -122,7 +137,7 @@ test() {
   stop
   start
   local rc=0
-  dotnet test tests/Belvalia.Tests/Belvalia.Tests.csproj -nologo || rc=$?
+  dotnet test tests/Belvalia.Tests/Belvalia.Tests.csproj -c Release --no-build -nologo || rc=$?
   stop
   return $rc
 }

@@ -33,7 +33,7 @@ namespace Belvalia.Administration {
             CustomControlStyles.ChangeSubmitNonAjaxButtonStyle(AddAmmunitionButton, TextAndLabels.Ammunition_AddAmmunitionButtonText, TextAndLabels.Ammunition_AddAmmunitionButtonToolTip, "~/Images/CommonImages/ButtonImages/AddButton.png");
             AddAmmunitionButton.Enabled = true;
             AddAmmunitionButton.OnClientClicked = "";
-            AmmunitionGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Ammunition_AmmunitionGridLabelText, TextAndLabels.Ammunition_AmmunitionGridLabelToolTip, GeneralPageTextTypeOption.None, String.Empty);
+            AmmunitionGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Ammunition_AmmunitionGridLabelText, TextAndLabels.Ammunition_AmmunitionGridLabelToolTip, GeneralPageTextTypeOption.PageText, String.Empty);
             CustomControlStyles.ChangeGridStyle(AmmunitionGrid);
             PageValidation.ValidationWidth = 600;
         }
@@ -83,18 +83,18 @@ namespace Belvalia.Administration {
             if (dataSourceOnly == true) {
                 this.AmmunitionGrid.DataSource = ammunition;
             } else {
-                this.AmmunitionGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Ammunition_AmmunitionGridLabelText, TextAndLabels.Ammunition_AmmunitionGridLabelToolTip, GeneralPageTextTypeOption.None, String.Empty);
+                this.AmmunitionGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Ammunition_AmmunitionGridLabelText, TextAndLabels.Ammunition_AmmunitionGridLabelToolTip, GeneralPageTextTypeOption.PageText, String.Empty);
                 // A null list and an empty list are treated alike: the grid is hidden and the
                 // not-found message is shown in place of the grid label.
                 if (ammunition == null) {
                     AmmunitionGrid.Visible = false;
                     this.AmmunitionGridLabel.Text = String.Empty;
-                    this.AmmunitionNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.Ammunition_AmmunitionNotFoundMessage, ApplicationMessages.Ammunition_AmmunitionNotFoundMessage, GeneralPageTextTypeOption.Exception, String.Empty);
+                    this.AmmunitionNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.Ammunition_AmmunitionNotFoundMessage, ApplicationMessages.Ammunition_AmmunitionNotFoundMessage, GeneralPageTextTypeOption.PageTextImportant, String.Empty);
                 } else {
                     if (ammunition.Count == 0) {
                         AmmunitionGrid.Visible = false;
                         this.AmmunitionGridLabel.Text = String.Empty;
-                        this.AmmunitionNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.Ammunition_AmmunitionNotFoundMessage, ApplicationMessages.Ammunition_AmmunitionNotFoundMessage, GeneralPageTextTypeOption.Exception, String.Empty);
+                        this.AmmunitionNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.Ammunition_AmmunitionNotFoundMessage, ApplicationMessages.Ammunition_AmmunitionNotFoundMessage, GeneralPageTextTypeOption.PageTextImportant, String.Empty);
                     } else {
                         this.AmmunitionGrid.Visible = true;
                         this.AmmunitionNotFoundLabel.Text = String.Empty;
@@ -208,7 +208,7 @@ namespace Belvalia.Administration {
                 this.LoadAmmunition(false);
                 if( this.AmmunitionGrid.Items.Count > 0 ) {
                     this.AmmunitionGrid.Visible = true;
-                    this.PageValidation.AddValidationMessage(TextAndLabels.Ammunition_Instructions, ValidationTypeOption.Information);
+                    this.PageValidation.AddValidationMessage(TextAndLabels.Ammunition_Instructions, ValidationTypeOption.Standard);
                 } else {
                     AmmunitionGrid.Visible = false;
                 }
@@ -224,7 +224,7 @@ namespace Belvalia.Administration {
                 // Items.Count reflects what the user last saw, not a fresh query.
                 if( this.AmmunitionGrid.Items.Count > 0 ) {
                     this.AmmunitionGrid.Visible = true;
-                    this.PageValidation.AddValidationMessage(TextAndLabels.Ammunition_Instructions, ValidationTypeOption.Information);
+                    this.PageValidation.AddValidationMessage(TextAndLabels.Ammunition_Instructions, ValidationTypeOption.Standard);
                 } else {
                     AmmunitionGrid.Visible = false;
                 }
@@ -260,7 +260,7 @@ namespace Belvalia.Administration {
         private void OkCancelDialogLoaded(object sender, EventArgs e) {
             this.PageWindow.DialogWindowText = TextAndLabels.Ammunition_PopupDialogText;
             this.PageWindow.DialogWindowToolTip = TextAndLabels.Ammunition_PopupDialogToolTip;
-            PageWindow.SetDialogMessage(TextAndLabels.Ammunition_PopupDialogMessageEditText, TextAndLabels.Ammunition_PopupDialogMessageEditText, DialogWindowSizeTypeOption.None);
+            PageWindow.SetDialogMessage(TextAndLabels.Ammunition_PopupDialogMessageEditText, TextAndLabels.Ammunition_PopupDialogMessageEditText, DialogWindowSizeTypeOption.Medium);
         }
 
         /// <summary>

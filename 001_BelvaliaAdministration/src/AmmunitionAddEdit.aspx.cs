@@ -84,7 +84,7 @@ namespace Belvalia.Administration
                 this.G7BallisticCoefficientText.Value = 0d;
                 this.MuzzleVelocityText.Value      = 400d;
 
-                this.PageValidation.AddValidationMessage(TextAndLabels.AmmunitionAddEdit_InstructionsText, ValidationTypeOption.Instruction);
+                this.PageValidation.AddValidationMessage(TextAndLabels.AmmunitionAddEdit_InstructionsText, ValidationTypeOption.Standard);
 
                 // The page object is rebuilt on every request, so these fields only hold values
                 // for the current request. They are reset here so that add mode matches nothing
@@ -112,7 +112,7 @@ namespace Belvalia.Administration
             {
                 // On postback the lists and values come back from view state and are not reloaded.
                 // Only the instruction message has to be added again.
-                this.PageValidation.AddValidationMessage(TextAndLabels.AmmunitionAddEdit_InstructionsText, ValidationTypeOption.Instruction);
+                this.PageValidation.AddValidationMessage(TextAndLabels.AmmunitionAddEdit_InstructionsText, ValidationTypeOption.Standard);
             }
 
             if (this.PageValidation.HasValidationMessages())
@@ -282,7 +282,7 @@ namespace Belvalia.Administration
                 ammunition = BusinessLayer.Ammunition.GetAmmunitionByAmmunitionId(ammunitionId);
                 if (ammunition != null)
                 {
-                    this.AmmunitionIdLabel.Text                             = PageUtility.GetGeneralPageText(TextAndLabels.AmmunitionAddEdit_AmmunitionIdLabelText + "<br />", TextAndLabels.AmmunitionAddEdit_AmmunitionIdLabelToolTip, GeneralPageTextTypeOption.Instruction, string.Empty);
+                    this.AmmunitionIdLabel.Text                             = PageUtility.GetGeneralPageText(TextAndLabels.AmmunitionAddEdit_AmmunitionIdLabelText + "<br />", TextAndLabels.AmmunitionAddEdit_AmmunitionIdLabelToolTip, GeneralPageTextTypeOption.LabelForText, string.Empty);
                     this.AmmunitionIdInfo.Text                              = ammunition.AmmunitionId.ToString(CultureInfo.InvariantCulture) + "<br /><br />";
 
                     // The stored names are HTML-encoded. They are decoded here so they can be

@@ -190,7 +190,7 @@ namespace Belvalia.Administration
 
 				if (objBullet != null)
 				{
-					this.BulletIdLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.BulletAddEdit_BulletIdLabelText + "<br />", TextAndLabels.BulletAddEdit_BulletIdLabelToolTip, GeneralPageTextTypeOption.FieldValue, string.Empty);
+					this.BulletIdLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.BulletAddEdit_BulletIdLabelText + "<br />", TextAndLabels.BulletAddEdit_BulletIdLabelToolTip, GeneralPageTextTypeOption.LabelForText, string.Empty);
 					this.BulletIdInfo.Text = objBullet.BulletId.ToString(CultureInfo.InvariantCulture) + "<br /><br />";
 
 					_Manufacturer = Server.HtmlDecode(objBullet.ManufacturerName);
@@ -383,11 +383,11 @@ namespace Belvalia.Administration
 
 					if (Convert.ToInt64(this.Session["TableId1"], CultureInfo.InvariantCulture) == 0)
 					{
-						((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.BulletAddEdit_AddSuccessMessage, ValidationTypeOption.Information));
+						((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.BulletAddEdit_AddSuccessMessage, ValidationTypeOption.Standard));
 					}
 					else
 					{
-						((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.BulletAddEdit_UpdateSuccessMessage, ValidationTypeOption.Information));
+						((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.BulletAddEdit_UpdateSuccessMessage, ValidationTypeOption.Standard));
 					}
 
 					try
@@ -452,7 +452,7 @@ namespace Belvalia.Administration
 				this.G1BallisticCoefficientText.Value = 0;
 				this.G7BallisticCoefficientText.Value = 0;
 
-				this.PageValidation.AddValidationMessage(TextAndLabels.BulletAddEdit_InstructionsText, ValidationTypeOption.Instruction);
+				this.PageValidation.AddValidationMessage(TextAndLabels.BulletAddEdit_InstructionsText, ValidationTypeOption.Standard);
 
 				// The fields do not survive between requests, so they are reset here and only
 				// filled when an existing bullet is loaded.
@@ -475,7 +475,7 @@ namespace Belvalia.Administration
 			{
 				// The instructions are added again on postbacks because the message list was
 				// cleared at the start of this method.
-				this.PageValidation.AddValidationMessage(TextAndLabels.BulletAddEdit_InstructionsText, ValidationTypeOption.Instruction);
+				this.PageValidation.AddValidationMessage(TextAndLabels.BulletAddEdit_InstructionsText, ValidationTypeOption.Standard);
 			}
 
 			if (this.PageValidation.HasValidationMessages() == true)

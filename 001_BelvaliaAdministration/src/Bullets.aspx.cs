@@ -68,7 +68,7 @@ namespace Belvalia.Administration {
             // BulletGridLabel
             BulletGridLabel.Text = PageUtility.GetGeneralPageText(SharedLibrary.Resources.Administration.TextAndLabels.Bullets_BulletGridLabelText,
                                                                     SharedLibrary.Resources.Administration.TextAndLabels.Bullets_BulletGridLabelToolTip,
-                                                                    GeneralPageTextTypeOption.Header, string.Empty);
+                                                                    GeneralPageTextTypeOption.LabelLarge, string.Empty);
 
             // BulletGrid
             CustomControlStyles.ChangeGridStyle(BulletGrid);
@@ -136,7 +136,7 @@ namespace Belvalia.Administration {
             } else {
                 BulletGridLabel.Text = PageUtility.GetGeneralPageText(SharedLibrary.Resources.Administration.TextAndLabels.Bullets_BulletGridLabelText,
                                                                         SharedLibrary.Resources.Administration.TextAndLabels.Bullets_BulletGridLabelToolTip,
-                                                                        GeneralPageTextTypeOption.Header, string.Empty);
+                                                                        GeneralPageTextTypeOption.LabelLarge, string.Empty);
 
                 // A null result and an empty list are handled the same way: the grid and its
                 // header are hidden and the not-found message is shown.
@@ -145,14 +145,14 @@ namespace Belvalia.Administration {
                     BulletGridLabel.Text = String.Empty;
                     BulletsNotFoundLabel.Text = PageUtility.GetGeneralPageText(SharedLibrary.Resources.Administration.ApplicationMessages.Bullets_BulletsNotFoundMessage,
                                                                                SharedLibrary.Resources.Administration.ApplicationMessages.Bullets_BulletsNotFoundMessage,
-                                                                               GeneralPageTextTypeOption.ErrorMessage, string.Empty);
+                                                                               GeneralPageTextTypeOption.PageTextImportant, string.Empty);
                 } else {
                     if (bullets.Count == 0) {
                         BulletGrid.Visible = false;
                         BulletGridLabel.Text = String.Empty;
                         BulletsNotFoundLabel.Text = PageUtility.GetGeneralPageText(SharedLibrary.Resources.Administration.ApplicationMessages.Bullets_BulletsNotFoundMessage,
                                                                                    SharedLibrary.Resources.Administration.ApplicationMessages.Bullets_BulletsNotFoundMessage,
-                                                                                   GeneralPageTextTypeOption.ErrorMessage, string.Empty);
+                                                                                   GeneralPageTextTypeOption.PageTextImportant, string.Empty);
                     } else {
                         BulletGrid.Visible = true;
                         
@@ -180,7 +180,7 @@ namespace Belvalia.Administration {
             PageWindow.DialogWindowToolTip = SharedLibrary.Resources.Administration.TextAndLabels.Bullets_PopupDialogToolTip;
             PageWindow.SetDialogMessage(SharedLibrary.Resources.Administration.TextAndLabels.Bullets_PopupDialogMessageEditText,
                                         SharedLibrary.Resources.Administration.TextAndLabels.Bullets_PopupDialogMessageEditText,
-                                        DialogWindowSizeTypeOption.AutoSize);
+                                        DialogWindowSizeTypeOption.Medium);
         }
         private void EditBullet(long bulletId) {
             Session["FromPage1"] = "Bullets";
@@ -368,7 +368,7 @@ namespace Belvalia.Administration {
                 LoadBullets(false);
                 if (BulletGrid.Items.Count > 0) {
                     BulletGrid.Visible = true;
-                    PageValidation.AddValidationMessage(SharedLibrary.Resources.Administration.TextAndLabels.Bullets_Instructions, ValidationTypeOption.Information);
+                    PageValidation.AddValidationMessage(SharedLibrary.Resources.Administration.TextAndLabels.Bullets_Instructions, ValidationTypeOption.Standard);
                 }
                 else {
                     BulletGrid.Visible = false;
@@ -390,7 +390,7 @@ namespace Belvalia.Administration {
                 // because the messages were cleared at the start of this request.
                 if (BulletGrid.Items.Count > 0) {
                     BulletGrid.Visible = true;
-                    PageValidation.AddValidationMessage(SharedLibrary.Resources.Administration.TextAndLabels.Bullets_Instructions, ValidationTypeOption.Information);
+                    PageValidation.AddValidationMessage(SharedLibrary.Resources.Administration.TextAndLabels.Bullets_Instructions, ValidationTypeOption.Standard);
                 }
                 else {
                     BulletGrid.Visible = false;

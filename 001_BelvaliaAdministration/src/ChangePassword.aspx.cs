@@ -37,7 +37,7 @@ namespace Belvalia.Administration
             {
                 // The instructions are added only on first load; on a postback the summary shows
                 // just the outcome of the update.
-                PageValidation.AddValidationMessage(SharedLibrary.Resources.Administration.TextAndLabels.ChangePassword_ChangePasswordInstructionsText, ValidationTypeOption.Information);
+                PageValidation.AddValidationMessage(SharedLibrary.Resources.Administration.TextAndLabels.ChangePassword_ChangePasswordInstructionsText, ValidationTypeOption.Standard);
             }
 
             if (PageValidation.HasValidationMessages())
@@ -131,7 +131,7 @@ namespace Belvalia.Administration
                 // Both ids are read from Session["User"] on an authenticated page; if that entry
                 // is missing or not a User, the cast or dereference throws and neither catch below
                 // handles it.
-                userUpdated = Belvalia.BusinessLayer.Users.UpdateUser(((User)Session["User"]).UserId, ((User)Session["User"]).LogOnId, currentPassword, newPassword, confirmPassword);
+                userUpdated = Belvalia.BusinessLayer.Users.UpdateUser(((Belvalia.WebLibrary.Session.User)Session["User"]).UserId, ((Belvalia.WebLibrary.Session.User)Session["User"]).LogOnId, currentPassword, newPassword, confirmPassword);
                 if (userUpdated)
                 {
                     // The success notice is queued in session rather than shown here because the

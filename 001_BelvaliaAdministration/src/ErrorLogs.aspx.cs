@@ -130,7 +130,7 @@ namespace Belvalia.Administration
 				{
 					ClearAllErrorLogsButton.Visible = true;
 					ErrorLogGrid.Visible = true;
-					PageValidation.AddValidationMessage(TextAndLabels.ErrorLogs_Instructions, ValidationTypeOption.Information);
+					PageValidation.AddValidationMessage(TextAndLabels.ErrorLogs_Instructions, ValidationTypeOption.Standard);
 				}
 				else
 				{
@@ -147,7 +147,7 @@ namespace Belvalia.Administration
 				{
 					ClearAllErrorLogsButton.Visible = true;
 					ErrorLogGrid.Visible = true;
-					PageValidation.AddValidationMessage(TextAndLabels.ErrorLogs_Instructions, ValidationTypeOption.Information);
+					PageValidation.AddValidationMessage(TextAndLabels.ErrorLogs_Instructions, ValidationTypeOption.Standard);
 				}
 				else
 				{
@@ -189,7 +189,7 @@ namespace Belvalia.Administration
 			this.ClearAllErrorLogsButton.Enabled = true;
 			this.ClearAllErrorLogsButton.OnClientClicked = "";
 			
-			this.ErrorLogGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.ErrorLogs_ErrorLogGridLabelText, TextAndLabels.ErrorLogs_ErrorLogGridLabelToolTip, GeneralPageTextTypeOption.Label, string.Empty);
+			this.ErrorLogGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.ErrorLogs_ErrorLogGridLabelText, TextAndLabels.ErrorLogs_ErrorLogGridLabelToolTip, GeneralPageTextTypeOption.LabelLarge, string.Empty);
 
 			CustomControlStyles.ChangeGridStyle(this.ErrorLogGrid);
 
@@ -276,7 +276,7 @@ namespace Belvalia.Administration
 			else
 			{
 
-				ErrorLogGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.ErrorLogs_ErrorLogGridLabelText, TextAndLabels.ErrorLogs_ErrorLogGridLabelToolTip, GeneralPageTextTypeOption.Label, string.Empty);
+				ErrorLogGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.ErrorLogs_ErrorLogGridLabelText, TextAndLabels.ErrorLogs_ErrorLogGridLabelToolTip, GeneralPageTextTypeOption.LabelLarge, string.Empty);
 
 				// A null list and an empty list are shown the same way: grid, button and label
 				// hidden and the not-found message shown.
@@ -285,7 +285,7 @@ namespace Belvalia.Administration
 					ClearAllErrorLogsButton.Visible = false;
 					ErrorLogGrid.Visible = false;
 					ErrorLogGridLabel.Text = string.Empty;
-					ErrorLogsNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.ErrorLogs_ErrorLogsNotFoundMessage, ApplicationMessages.ErrorLogs_ErrorLogsNotFoundMessage, GeneralPageTextTypeOption.Error, string.Empty);
+					ErrorLogsNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.ErrorLogs_ErrorLogsNotFoundMessage, ApplicationMessages.ErrorLogs_ErrorLogsNotFoundMessage, GeneralPageTextTypeOption.PageTextImportant, string.Empty);
 				}
 				else
 				{
@@ -294,7 +294,7 @@ namespace Belvalia.Administration
 						ClearAllErrorLogsButton.Visible = false;
 						ErrorLogGrid.Visible = false;
 						ErrorLogGridLabel.Text = string.Empty;
-						ErrorLogsNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.ErrorLogs_ErrorLogsNotFoundMessage, ApplicationMessages.ErrorLogs_ErrorLogsNotFoundMessage, GeneralPageTextTypeOption.Error, string.Empty);
+						ErrorLogsNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.ErrorLogs_ErrorLogsNotFoundMessage, ApplicationMessages.ErrorLogs_ErrorLogsNotFoundMessage, GeneralPageTextTypeOption.PageTextImportant, string.Empty);
 					}
 					else
 					{

@@ -167,7 +167,7 @@ namespace Belvalia.Administration
 					}
 					((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(
 						ApplicationMessages.Options_UpdateSuccessMessage,
-						ValidationTypeOption.Display));
+						ValidationTypeOption.Success));
 
 					// Response.Redirect ends the request by aborting the thread; the empty catch
 					// lets that abort pass without reaching the ValidationException handler or
@@ -215,7 +215,7 @@ namespace Belvalia.Administration
 				this.UseAmmunitionG7Combo.SelectedIndex = 0;
 				this.PageValidation.AddValidationMessage(
 					TextAndLabels.Options_Instructions,
-					ValidationTypeOption.General);
+					ValidationTypeOption.Standard);
 
 				LoadOptionData();
 			}
@@ -225,7 +225,7 @@ namespace Belvalia.Administration
 				// postback.
 				this.PageValidation.AddValidationMessage(
 					TextAndLabels.Options_Instructions,
-					ValidationTypeOption.General);
+					ValidationTypeOption.Standard);
 			}
 
 			//must be here to display on page load

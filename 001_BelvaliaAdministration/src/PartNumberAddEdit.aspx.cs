@@ -190,7 +190,7 @@ namespace Belvalia.Administration
 					this.ScopeReticleProductIdLabel.Text = PageUtility.GetGeneralPageText(
 						TextAndLabels.PartNumberAddEdit_PartNumberIdLabelText + "<br />",
 						TextAndLabels.PartNumberAddEdit_PartNumberIdLabelToolTip,
-						GeneralPageTextTypeOption.Bold,
+						GeneralPageTextTypeOption.LabelForText,
 						String.Empty);
 					this.ScopeReticleProductIdInfo.Text = scopeReticleProduct.ScopeReticleProductId.ToString(CultureInfo.InvariantCulture) + "<br /><br />";
 
@@ -344,13 +344,13 @@ namespace Belvalia.Administration
 					{
 						((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(
 							ApplicationMessages.PartNumberAddEdit_AddSuccessMessage,
-							ValidationTypeOption.Display));
+							ValidationTypeOption.Success));
 					}
 					else
 					{
 						((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(
 							ApplicationMessages.PartNumberAddEdit_UpdateSuccessMessage,
-							ValidationTypeOption.Display));
+							ValidationTypeOption.Success));
 					}
 
 					try
@@ -415,7 +415,7 @@ namespace Belvalia.Administration
 			{
 				this.PageValidation.AddValidationMessage(
 						TextAndLabels.PartNumberAddEdit_InstructionsText,
-						ValidationTypeOption.General);
+						ValidationTypeOption.Standard);
 
 				// Order matters: scopes are bound first, edit data then sets the ids, but
 				// LoadScopes has already selected the scope, so in edit mode the scope
@@ -438,7 +438,7 @@ namespace Belvalia.Administration
 			{
 				this.PageValidation.AddValidationMessage(
 						TextAndLabels.PartNumberAddEdit_InstructionsText,
-						ValidationTypeOption.General);
+						ValidationTypeOption.Standard);
 			}
 
 			//must be here to display on page load

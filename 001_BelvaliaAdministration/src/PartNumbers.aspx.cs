@@ -52,7 +52,7 @@ namespace Belvalia.Administration
             // An empty client handler lets the button post back straight away.
             this.AddPartNumberButton.OnClientClicked = "";
 
-            this.PartNumberGridLabel.Text = PageUtility.GetGeneralPageText(ResourceText.PartNumbers_PartNumberGridLabelText, ResourceText.PartNumbers_PartNumberGridLabelToolTip, ClassLibrary.Enumerations.General.GeneralPageTextTypeOption.NormalText, string.Empty);
+            this.PartNumberGridLabel.Text = PageUtility.GetGeneralPageText(ResourceText.PartNumbers_PartNumberGridLabelText, ResourceText.PartNumbers_PartNumberGridLabelToolTip, ClassLibrary.Enumerations.General.GeneralPageTextTypeOption.PageText, string.Empty);
 
             CustomControlStyles.ChangeGridStyle(this.PartNumberGrid);
 
@@ -119,7 +119,7 @@ namespace Belvalia.Administration
             }
             else
             {
-                this.PartNumberGridLabel.Text = PageUtility.GetGeneralPageText(ResourceText.PartNumbers_PartNumberGridLabelText, ResourceText.PartNumbers_PartNumberGridLabelToolTip, ClassLibrary.Enumerations.General.GeneralPageTextTypeOption.NormalText, string.Empty);
+                this.PartNumberGridLabel.Text = PageUtility.GetGeneralPageText(ResourceText.PartNumbers_PartNumberGridLabelText, ResourceText.PartNumbers_PartNumberGridLabelToolTip, ClassLibrary.Enumerations.General.GeneralPageTextTypeOption.PageText, string.Empty);
 
                 // A null list and an empty list are treated the same: the grid and its label are
                 // hidden and the not-found message is shown.
@@ -128,14 +128,14 @@ namespace Belvalia.Administration
                     this.PartNumberGrid.Visible = false;
                     this.PartNumberGridLabel.Text = string.Empty;
 
-                    this.PartNumbersNotFoundLabel.Text = PageUtility.GetGeneralPageText(ClassLibrary.Resources.Administration.ApplicationMessages.PartNumbers_PartNumbersNotFoundMessage, ClassLibrary.Resources.Administration.ApplicationMessages.PartNumbers_PartNumbersNotFoundMessage, ClassLibrary.Enumerations.General.GeneralPageTextTypeOption.ItalicText, string.Empty);
+                    this.PartNumbersNotFoundLabel.Text = PageUtility.GetGeneralPageText(ClassLibrary.Resources.Administration.ApplicationMessages.PartNumbers_PartNumbersNotFoundMessage, ClassLibrary.Resources.Administration.ApplicationMessages.PartNumbers_PartNumbersNotFoundMessage, ClassLibrary.Enumerations.General.GeneralPageTextTypeOption.PageTextImportant, string.Empty);
                 }
                 else if (newPartNumberList.Count == 0)
                 {
                     this.PartNumberGrid.Visible = false;
                     this.PartNumberGridLabel.Text = string.Empty;
 
-                    this.PartNumbersNotFoundLabel.Text = PageUtility.GetGeneralPageText(ClassLibrary.Resources.Administration.ApplicationMessages.PartNumbers_PartNumbersNotFoundMessage, ClassLibrary.Resources.Administration.ApplicationMessages.PartNumbers_PartNumbersNotFoundMessage, ClassLibrary.Enumerations.General.GeneralPageTextTypeOption.ItalicText, string.Empty);
+                    this.PartNumbersNotFoundLabel.Text = PageUtility.GetGeneralPageText(ClassLibrary.Resources.Administration.ApplicationMessages.PartNumbers_PartNumbersNotFoundMessage, ClassLibrary.Resources.Administration.ApplicationMessages.PartNumbers_PartNumbersNotFoundMessage, ClassLibrary.Enumerations.General.GeneralPageTextTypeOption.PageTextImportant, string.Empty);
                 }
                 else
                 {
@@ -168,7 +168,7 @@ namespace Belvalia.Administration
             // the delete text for the client to use.
             this.PageWindow.DialogWindowText = ResourceText.PartNumbers_PopupDialogText;
             this.PageWindow.DialogWindowToolTip = ResourceText.PartNumbers_PopupDialogToolTip;
-            this.PageWindow.SetDialogMessage(ResourceText.PartNumbers_PopupDialogMessageEditText, ResourceText.PartNumbers_PopupDialogMessageEditText, ClassLibrary.Enumerations.General.DialogWindowSizeTypeOption.ExtraExtraExtraSmallWindow);
+            this.PageWindow.SetDialogMessage(ResourceText.PartNumbers_PopupDialogMessageEditText, ResourceText.PartNumbers_PopupDialogMessageEditText, ClassLibrary.Enumerations.General.DialogWindowSizeTypeOption.XSmall);
         }
 
         private void EditPartNumber(long partNumberId)
@@ -351,7 +351,7 @@ namespace Belvalia.Administration
                 {
                     this.PartNumberGrid.Visible = true;
                     
-                    this.PageValidation.AddValidationMessage(ResourceText.PartNumbers_Instructions, ClassLibrary.Enumerations.General.ValidationTypeOption.Instructions);
+                    this.PageValidation.AddValidationMessage(ResourceText.PartNumbers_Instructions, ClassLibrary.Enumerations.General.ValidationTypeOption.Standard);
                 }
                 else
                 {
@@ -374,7 +374,7 @@ namespace Belvalia.Administration
                 if (PartNumberGrid.Items.Count > 0)
                 {
                     this.PartNumberGrid.Visible = true;
-                    this.PageValidation.AddValidationMessage(ResourceText.PartNumbers_Instructions, ClassLibrary.Enumerations.General.ValidationTypeOption.Instructions);
+                    this.PageValidation.AddValidationMessage(ResourceText.PartNumbers_Instructions, ClassLibrary.Enumerations.General.ValidationTypeOption.Standard);
                 }
                 else
                 {

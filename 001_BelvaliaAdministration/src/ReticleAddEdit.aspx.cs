@@ -14,6 +14,9 @@ using Belvalia.SharedLibrary.Resources.Administration;
 using Belvalia.SharedLibrary.Resources.General;
 using Belvalia.ValidationFramework;
 using Belvalia.WebLibrary;
+using TextAndLabels = Belvalia.SharedLibrary.Resources.Administration.TextAndLabels;
+using ApplicationMessages = Belvalia.SharedLibrary.Resources.Administration.ApplicationMessages;
+using FileLinks = Belvalia.SharedLibrary.Resources.General.FileLinks;
 
 namespace Belvalia.Administration
 {
@@ -79,7 +82,7 @@ namespace Belvalia.Administration
                 // LoadReticleData has to run first and overwrite this zero with the stored type.
                 this._ReticleType = 0;
 
-                this.PageValidation.AddValidationMessage(TextAndLabels.ReticleAddEdit_InstructionsText, SharedLibrary.Enumerations.General.ValidationTypeOption.Default);
+                this.PageValidation.AddValidationMessage(TextAndLabels.ReticleAddEdit_InstructionsText, SharedLibrary.Enumerations.General.ValidationTypeOption.Standard);
 
                 // Session "TableId1" decides between add and edit. Zero, or a missing value,
                 // because Convert.ToInt64 turns null into 0, means a new reticle. Any other value
@@ -97,7 +100,7 @@ namespace Belvalia.Administration
             {
                 // The instruction message is added again on every postback because Page_Load
                 // clears the validation messages at the start of each request.
-                this.PageValidation.AddValidationMessage(TextAndLabels.ReticleAddEdit_InstructionsText, SharedLibrary.Enumerations.General.ValidationTypeOption.Default);
+                this.PageValidation.AddValidationMessage(TextAndLabels.ReticleAddEdit_InstructionsText, SharedLibrary.Enumerations.General.ValidationTypeOption.Standard);
             }
 
             if (this.PageValidation.HasValidationMessages())
@@ -303,18 +306,18 @@ namespace Belvalia.Administration
 
             try
             {
-                newReticle = Reticles.GetReticleByReticleId(reticleId);
+                newReticle = Belvalia.BusinessLayer.Reticles.GetReticleByReticleId(reticleId);
 
                 if (newReticle != null)
                 {
-                    this.ReticleIdLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.ReticleAddEdit_ReticleIdLabelText + "<br />", TextAndLabels.ReticleAddEdit_ReticleIdLabelToolTip, SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Bold, string.Empty);
+                    this.ReticleIdLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.ReticleAddEdit_ReticleIdLabelText + "<br />", TextAndLabels.ReticleAddEdit_ReticleIdLabelToolTip, SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.LabelForText, string.Empty);
                     this.ReticleIdInfo.Text = newReticle.ReticleId.ToString(CultureInfo.InvariantCulture) + "<br /><br />";
 
                     // Stored text fields are HTML-decoded before they are shown in the text boxes,
                     // so the user edits the plain text and not the entity-encoded form.
                     this.ReticleNameText.Text = this.Server.HtmlDecode(newReticle.ReticleName);
 
-                    this.CurrentReticleImage.Text = PageUtility.GetGeneralPageText(TextAndLabels.ReticleAddEdit_CurrentReticleImageText, TextAndLabels.ReticleAddEdit_CurrentReticleImageToolTip, SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Bold, string.Empty);
+                    this.CurrentReticleImage.Text = PageUtility.GetGeneralPageText(TextAndLabels.ReticleAddEdit_CurrentReticleImageText, TextAndLabels.ReticleAddEdit_CurrentReticleImageToolTip, SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.LabelForText, string.Empty);
 
                     this.ReticleDetailLinkText.Text = this.Server.HtmlDecode(newReticle.ReticleDetailLink);
                     this.ReticleWebLinkText.Text = this.Server.HtmlDecode(newReticle.ReticleWebLink);
@@ -400,11 +403,11 @@ namespace Belvalia.Administration
                     // The physical application path is lower-cased with the invariant culture
                     // before it is handed to the business layer, which uses it to save the
                     // uploaded file.
-                    validData = Reticles.InsertReticle(reticleName, reticleImage, this.ReticleImageUpload.PostedFile, reticleDetailLink, reticleWebLink, reticleType, rho, shi, this.Request.PhysicalApplicationPath.ToLower(CultureInfo.InvariantCulture));
+                    validData = Belvalia.BusinessLayer.Reticles.InsertReticle(reticleName, reticleImage, this.ReticleImageUpload.PostedFile, reticleDetailLink, reticleWebLink, reticleType, rho, shi, this.Request.PhysicalApplicationPath.ToLower(CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    validData = Reticles.UpdateReticle(reticleId, reticleName, reticleImage, this.ReticleImageUpload.PostedFile, reticleDetailLink, reticleWebLink, reticleType, rho, shi, this.Request.PhysicalApplicationPath.ToLower(CultureInfo.InvariantCulture));
+                    validData = Belvalia.BusinessLayer.Reticles.UpdateReticle(reticleId, reticleName, reticleImage, this.ReticleImageUpload.PostedFile, reticleDetailLink, reticleWebLink, reticleType, rho, shi, this.Request.PhysicalApplicationPath.ToLower(CultureInfo.InvariantCulture));
                 }
 
                 if (validData == true)
@@ -419,11 +422,11 @@ namespace Belvalia.Administration
 
                     if (Convert.ToInt64(this.Session["TableId1"], CultureInfo.InvariantCulture) == 0)
                     {
-                        ((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.ReticleAddEdit_AddSuccessMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.Update));
+                        ((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.ReticleAddEdit_AddSuccessMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.Success));
                     }
                     else
                     {
-                        ((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.ReticleAddEdit_UpdateSuccessMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.Update));
+                        ((List<ValidationMessage>)this.Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.ReticleAddEdit_UpdateSuccessMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.Success));
                     }
 
                     try
@@ -468,7 +471,7 @@ namespace Belvalia.Administration
             // bound list.
             this.ReticleTypeCombo.Items.Clear();
 
-            thisDataSource = Reticles.GetAllReticleTypes();
+            thisDataSource = Belvalia.BusinessLayer.Reticles.GetAllReticleTypes();
 
             this.ReticleTypeCombo.DataValueField = "ReticleTypeId";
             this.ReticleTypeCombo.DataTextField = "ReticleTypeTitle";

@@ -158,11 +158,11 @@ namespace Belvalia.Administration
             // Try to load the reticle range data
             try
             {
-                objReticleRange = ReticleRanges.GetReticleRangeByReticleRangeId(luReticleRangeId);
+                objReticleRange = Belvalia.BusinessLayer.ReticleRanges.GetReticleRangeByReticleRangeId(luReticleRangeId);
                 if (objReticleRange != null)
                 {
                     // Set the reticle range Id
-                    ReticleRangeIdLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.ReticleRangeAddEdit_ReticleRangeIdLabelText + "<br />", TextAndLabels.ReticleRangeAddEdit_ReticleRangeIdLabelToolTip, SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Bold, string.Empty);
+                    ReticleRangeIdLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.ReticleRangeAddEdit_ReticleRangeIdLabelText + "<br />", TextAndLabels.ReticleRangeAddEdit_ReticleRangeIdLabelToolTip, SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.LabelForText, string.Empty);
                     // The trailing breaks separate the Id from the fields below it.
                     ReticleRangeIdInfo.Text = objReticleRange.ReticleRangeId.ToString(CultureInfo.InvariantCulture) + "<br /><br />";
 
@@ -196,7 +196,7 @@ namespace Belvalia.Administration
             ReticleCombo.Items.Clear();
 
             // Load the items
-            objReticle = Reticles.GetAllReticles();
+            objReticle = Belvalia.BusinessLayer.Reticles.GetAllReticles();
             ReticleCombo.DataValueField = "ReticleId";
             ReticleCombo.DataTextField = "ReticleName";
             ReticleCombo.DataSource = objReticle;
@@ -257,11 +257,11 @@ namespace Belvalia.Administration
                 // the error message.
                 if (Convert.ToInt64(Session["TableId1"], CultureInfo.InvariantCulture) == 0)
                 {
-                    blnState = ReticleRanges.InsertReticleRange(luReticleId, decRange, decBallisticDrop);
+                    blnState = Belvalia.BusinessLayer.ReticleRanges.InsertReticleRange(luReticleId, decRange, decBallisticDrop);
                 }
                 else
                 {
-                    blnState = ReticleRanges.UpdateReticleRange(luReticleRangeId, luReticleId, decRange, decBallisticDrop);
+                    blnState = Belvalia.BusinessLayer.ReticleRanges.UpdateReticleRange(luReticleRangeId, luReticleId, decRange, decBallisticDrop);
                 }
                 // A false result with no exception means the insert or update did not happen. The
                 // page stays open and shows an error instead of redirecting.
@@ -274,11 +274,11 @@ namespace Belvalia.Administration
                     }
                     if (Convert.ToInt64(Session["TableId1"], CultureInfo.InvariantCulture) == 0)
                     {
-                        ((List<ValidationMessage>)Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.ReticleRangeAddEdit_AddSuccessMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.PageUpdate));
+                        ((List<ValidationMessage>)Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.ReticleRangeAddEdit_AddSuccessMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.Success));
                     }
                     else
                     {
-                        ((List<ValidationMessage>)Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.ReticleRangeAddEdit_UpdateSuccessMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.PageUpdate));
+                        ((List<ValidationMessage>)Session["PageMessage"]).Add(new ValidationMessage(ApplicationMessages.ReticleRangeAddEdit_UpdateSuccessMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.Success));
                     }
 
                     // Go to the appropriate page
@@ -306,11 +306,11 @@ namespace Belvalia.Administration
                     // Set the error message
                     if (Convert.ToInt64(Session["TableId1"], CultureInfo.InvariantCulture) == 0)
                     {
-                        PageValidation.AddValidationMessage(ApplicationMessages.ReticleRangeAddEdit_AddErrorMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.ErrorMessage);
+                        PageValidation.AddValidationMessage(ApplicationMessages.ReticleRangeAddEdit_AddErrorMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.Error);
                     }
                     else
                     {
-                        PageValidation.AddValidationMessage(ApplicationMessages.ReticleRangeAddEdit_UpdateErrorMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.ErrorMessage);
+                        PageValidation.AddValidationMessage(ApplicationMessages.ReticleRangeAddEdit_UpdateErrorMessage, SharedLibrary.Enumerations.General.ValidationTypeOption.Error);
                     }
                 }
             }
@@ -351,7 +351,7 @@ namespace Belvalia.Administration
                 BallisticDropText.Value = 0;
 
                 // Set the initial page message
-                PageValidation.AddValidationMessage(TextAndLabels.ReticleRangeAddEdit_InstructionsText, SharedLibrary.Enumerations.General.ValidationTypeOption.Information);
+                PageValidation.AddValidationMessage(TextAndLabels.ReticleRangeAddEdit_InstructionsText, SharedLibrary.Enumerations.General.ValidationTypeOption.Standard);
 
                 // Get the reticle range information when editing
                 if (Convert.ToInt64(Session["TableId1"], CultureInfo.InvariantCulture) != 0)
@@ -370,7 +370,7 @@ namespace Belvalia.Administration
             else
             {
                 // Set the initial page message
-                PageValidation.AddValidationMessage(TextAndLabels.ReticleRangeAddEdit_InstructionsText, SharedLibrary.Enumerations.General.ValidationTypeOption.Information);
+                PageValidation.AddValidationMessage(TextAndLabels.ReticleRangeAddEdit_InstructionsText, SharedLibrary.Enumerations.General.ValidationTypeOption.Standard);
             }
 
             // Display page messages, if applicable

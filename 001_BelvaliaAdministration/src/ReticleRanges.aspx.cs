@@ -57,7 +57,7 @@ namespace Belvalia.Administration
             CustomControlStyles.ChangeDropDownStyle(ReticleCombo, Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_ReticleComboToolTip, false);
             ReticleCombo.Width = new Unit(400, UnitType.Pixel);
 
-            ReticleRangeGridLabel.Text = PageUtility.GetGeneralPageText(Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_ReticleRangeGridLabelText, Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_ReticleRangeGridLabelToolTip, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Header, String.Empty);
+            ReticleRangeGridLabel.Text = PageUtility.GetGeneralPageText(Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_ReticleRangeGridLabelText, Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_ReticleRangeGridLabelToolTip, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.LabelLarge, String.Empty);
             CustomControlStyles.ChangeGridStyle(ReticleRangeGrid);
 
             PageValidation.ValidationWidth = 600;
@@ -124,7 +124,7 @@ namespace Belvalia.Administration
             }
             else
             {
-                ReticleRangeGridLabel.Text = PageUtility.GetGeneralPageText(Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_ReticleRangeGridLabelText, Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_ReticleRangeGridLabelToolTip, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Header, String.Empty);
+                ReticleRangeGridLabel.Text = PageUtility.GetGeneralPageText(Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_ReticleRangeGridLabelText, Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_ReticleRangeGridLabelToolTip, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.LabelLarge, String.Empty);
 
                 // A null result and an empty list get the same treatment: the grid and its header
                 // are hidden and the not-found message is shown.
@@ -132,13 +132,13 @@ namespace Belvalia.Administration
                 {
                     ReticleRangeGrid.Visible = false;
                     ReticleRangeGridLabel.Text = String.Empty;
-                    ReticleRangesNotFoundLabel.Text = PageUtility.GetGeneralPageText(Belvalia.SharedLibrary.Resources.Administration.ApplicationMessages.ReticleRanges_ReticleRangesNotFoundMessage, Belvalia.SharedLibrary.Resources.Administration.ApplicationMessages.ReticleRanges_ReticleRangesNotFoundMessage, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Search, String.Empty);
+                    ReticleRangesNotFoundLabel.Text = PageUtility.GetGeneralPageText(Belvalia.SharedLibrary.Resources.Administration.ApplicationMessages.ReticleRanges_ReticleRangesNotFoundMessage, Belvalia.SharedLibrary.Resources.Administration.ApplicationMessages.ReticleRanges_ReticleRangesNotFoundMessage, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.PageTextImportant, String.Empty);
                 }
                 else if (reticleRanges.Count == 0)
                 {
                     ReticleRangeGrid.Visible = false;
                     ReticleRangeGridLabel.Text = String.Empty;
-                    ReticleRangesNotFoundLabel.Text = PageUtility.GetGeneralPageText(Belvalia.SharedLibrary.Resources.Administration.ApplicationMessages.ReticleRanges_ReticleRangesNotFoundMessage, Belvalia.SharedLibrary.Resources.Administration.ApplicationMessages.ReticleRanges_ReticleRangesNotFoundMessage, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.Search, String.Empty);
+                    ReticleRangesNotFoundLabel.Text = PageUtility.GetGeneralPageText(Belvalia.SharedLibrary.Resources.Administration.ApplicationMessages.ReticleRanges_ReticleRangesNotFoundMessage, Belvalia.SharedLibrary.Resources.Administration.ApplicationMessages.ReticleRanges_ReticleRangesNotFoundMessage, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.PageTextImportant, String.Empty);
                 }
                 else
                 {
@@ -327,7 +327,7 @@ namespace Belvalia.Administration
                 if (ReticleRangeGrid.Items.Count > 0)
                 {
                     ReticleRangeGrid.Visible = true;
-                    PageValidation.AddValidationMessage(Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_Instructions, Belvalia.SharedLibrary.Enumerations.General.ValidationTypeOption.Information);
+                    PageValidation.AddValidationMessage(Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_Instructions, Belvalia.SharedLibrary.Enumerations.General.ValidationTypeOption.Standard);
                 }
                 else
                 {
@@ -349,7 +349,7 @@ namespace Belvalia.Administration
                 if (ReticleRangeGrid.Items.Count > 0)
                 {
                     ReticleRangeGrid.Visible = true;
-                    PageValidation.AddValidationMessage(Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_Instructions, Belvalia.SharedLibrary.Enumerations.General.ValidationTypeOption.Information);
+                    PageValidation.AddValidationMessage(Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ReticleRanges_Instructions, Belvalia.SharedLibrary.Enumerations.General.ValidationTypeOption.Standard);
                 }
                 else
                 {

@@ -58,7 +58,7 @@ namespace Belvalia.Administration
             // AddReticleButton_Click.
             AddReticleButton.OnClientClicked = "";
 
-            ReticleGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Reticles_ReticleGridLabelText, TextAndLabels.Reticles_ReticleGridLabelToolTip, GeneralPageTextTypeOption.Level3Heading, string.Empty);
+            ReticleGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Reticles_ReticleGridLabelText, TextAndLabels.Reticles_ReticleGridLabelToolTip, GeneralPageTextTypeOption.LabelLarge, string.Empty);
             CustomControlStyles.ChangeGridStyle(ReticleGrid);
 
             PageValidation.ValidationWidth = 600;
@@ -132,13 +132,13 @@ namespace Belvalia.Administration
             // load the reticles
             else
             {
-                ReticleGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Reticles_ReticleGridLabelText, TextAndLabels.Reticles_ReticleGridLabelToolTip, GeneralPageTextTypeOption.Level3Heading, string.Empty);
+                ReticleGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Reticles_ReticleGridLabelText, TextAndLabels.Reticles_ReticleGridLabelToolTip, GeneralPageTextTypeOption.LabelLarge, string.Empty);
 
                 if (allReticles == null)
                 {
                     ReticleGrid.Visible = false;
                     ReticleGridLabel.Text = string.Empty;
-                    ReticlesNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.Reticles_ReticlesNotFoundMessage, ApplicationMessages.Reticles_ReticlesNotFoundMessage, GeneralPageTextTypeOption.Level2Heading, string.Empty);
+                    ReticlesNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.Reticles_ReticlesNotFoundMessage, ApplicationMessages.Reticles_ReticlesNotFoundMessage, GeneralPageTextTypeOption.PageTextImportant, string.Empty);
                 }
 
                 else
@@ -147,7 +147,7 @@ namespace Belvalia.Administration
                     {
                         ReticleGrid.Visible = false;
                         ReticleGridLabel.Text = string.Empty;
-                        ReticlesNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.Reticles_ReticlesNotFoundMessage, ApplicationMessages.Reticles_ReticlesNotFoundMessage, GeneralPageTextTypeOption.Level2Heading, string.Empty);
+                        ReticlesNotFoundLabel.Text = PageUtility.GetGeneralPageText(ApplicationMessages.Reticles_ReticlesNotFoundMessage, ApplicationMessages.Reticles_ReticlesNotFoundMessage, GeneralPageTextTypeOption.PageTextImportant, string.Empty);
                     }
 
                     else
@@ -490,7 +490,7 @@ namespace Belvalia.Administration
                 if (ReticleGrid.Items.Count > 0)
                 {
                     ReticleGrid.Visible = true;
-                    PageValidation.AddValidationMessage(TextAndLabels.Reticles_Instructions, ValidationTypeOption.Information);
+                    PageValidation.AddValidationMessage(TextAndLabels.Reticles_Instructions, ValidationTypeOption.Standard);
                 }
 
                 else
@@ -516,7 +516,7 @@ namespace Belvalia.Administration
                 if (ReticleGrid.Items.Count > 0)
                 {
                     ReticleGrid.Visible = true;
-                    PageValidation.AddValidationMessage(TextAndLabels.Reticles_Instructions, ValidationTypeOption.Information);
+                    PageValidation.AddValidationMessage(TextAndLabels.Reticles_Instructions, ValidationTypeOption.Standard);
                 }
 
                 else

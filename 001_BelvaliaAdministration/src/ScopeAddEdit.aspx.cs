@@ -177,7 +177,7 @@ namespace Belvalia.Administration
 
             try
             {
-                scope = Scopes.GetScopeByScopeId(scopeId, true);
+                scope = Belvalia.BusinessLayer.Scopes.GetScopeByScopeId(scopeId, true);
                 if (scope != null)
                 {
                     _sReticles = scope.ScopeReticles;
@@ -185,7 +185,7 @@ namespace Belvalia.Administration
                     this.ScopeIdLabel.Text = PageUtility.GetGeneralPageText
                         (Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ScopeAddEdit_ScopeIdLabelText + "<br />",
                         Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ScopeAddEdit_ScopeIdLabelToolTip,
-                        GeneralPageTextTypeOption.Bold, string.Empty);
+                        GeneralPageTextTypeOption.LabelForText, string.Empty);
                     this.ScopeIdInfo.Text = scope.ScopeId.ToString(CultureInfo.InvariantCulture) + "<br /><br />";
 
                     // The stored name and link are HTML-decoded before display, so encoded
@@ -277,12 +277,12 @@ namespace Belvalia.Administration
             {
                 if (Convert.ToInt64(Session["TableId1"], CultureInfo.InvariantCulture) == 0)
                 {
-                    result = Scopes.InsertScope(scopeNameText, scopeWebLinkText, list);
+                    result = Belvalia.BusinessLayer.Scopes.InsertScope(scopeNameText, scopeWebLinkText, list);
 
                 }
                 else
                 {
-                    result = Scopes.UpdateScope(scopeId, scopeNameText, scopeWebLinkText, list);
+                    result = Belvalia.BusinessLayer.Scopes.UpdateScope(scopeId, scopeNameText, scopeWebLinkText, list);
                 }
 
 
@@ -382,7 +382,7 @@ namespace Belvalia.Administration
             {
                 this.PageValidation.AddValidationMessage
                     (Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ScopeAddEdit_InstructionsText,
-                    ValidationTypeOption.Prompt);
+                    ValidationTypeOption.Standard);
 
                 if (Convert.ToInt64(Session["TableId1"], CultureInfo.InvariantCulture) != 0)
                 {
@@ -400,7 +400,7 @@ namespace Belvalia.Administration
             {
                 this.PageValidation.AddValidationMessage(
                     Belvalia.SharedLibrary.Resources.Administration.TextAndLabels.ScopeAddEdit_InstructionsText,
-                    ValidationTypeOption.Prompt);
+                    ValidationTypeOption.Standard);
             }
 
             // Display any validation messages.

@@ -13,6 +13,7 @@ using Belvalia.ValidationFramework;
 using Belvalia.WebLibrary;
 using Belvalia.Main;
 using Telerik.Web.UI;
+using ValidationSummary = Belvalia.Controls.ValidationSummary;
 
 namespace Belvalia.Administration
 {
@@ -54,7 +55,7 @@ namespace Belvalia.Administration
             AddScopeButton.OnClientClicked = "";
 
             ScopeGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Scopes_ScopeGridLabelText,
-                TextAndLabels.Scopes_ScopeGridLabelToolTip, GeneralPageTextTypeOption.LeftAligned, String.Empty);
+                TextAndLabels.Scopes_ScopeGridLabelToolTip, GeneralPageTextTypeOption.LabelLarge, String.Empty);
             CustomControlStyles.ChangeGridStyle(ScopeGrid);
             PageValidation.ValidationWidth = 600;
         }
@@ -131,7 +132,7 @@ namespace Belvalia.Administration
 
             // load the controls on the page
             ScopeGridLabel.Text = PageUtility.GetGeneralPageText(TextAndLabels.Scopes_ScopeGridLabelText,
-                TextAndLabels.Scopes_ScopeGridLabelToolTip, GeneralPageTextTypeOption.LeftAligned, String.Empty);
+                TextAndLabels.Scopes_ScopeGridLabelToolTip, GeneralPageTextTypeOption.LabelLarge, String.Empty);
 
             bool okay = true;
             // A null list and an empty list are treated the same: the grid is hidden and the
@@ -150,7 +151,7 @@ namespace Belvalia.Administration
                 ScopeGridLabel.Text = String.Empty;
                 ScopesNotFoundLabel.Text =
                     PageUtility.GetGeneralPageText(ApplicationMessages.Scopes_ScopesNotFoundMessage,
-                        ApplicationMessages.Scopes_ScopesNotFoundMessage, GeneralPageTextTypeOption.ErrorMessage,
+                        ApplicationMessages.Scopes_ScopesNotFoundMessage, GeneralPageTextTypeOption.PageTextImportant,
                         String.Empty);
             }
             else
@@ -497,7 +498,7 @@ namespace Belvalia.Administration
                 {
                     ScopeGrid.Visible = true;
                     PageValidation.AddValidationMessage(TextAndLabels.Scopes_Instructions,
-                        ValidationTypeOption.Information);
+                        ValidationTypeOption.Standard);
                 }
                 else
                 {
@@ -520,7 +521,7 @@ namespace Belvalia.Administration
                 {
                     ScopeGrid.Visible = true;
                     PageValidation.AddValidationMessage(TextAndLabels.Scopes_Instructions,
-                        ValidationTypeOption.Information);
+                        ValidationTypeOption.Standard);
                 }
                 else
                 {

@@ -50,12 +50,12 @@ namespace Belvalia.ReticleCalculator
             {
                 // Switching from factory to custom ammunition resets the bullet id, so a factory
                 // bullet selection does not carry into custom values.
-                if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.Factory, CultureInfo.InvariantCulture))
+                if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture))
                 {
                     Session["BulletId"] = 0;
                 }
 
-                Session["AmmunitionType"] = AmmunitionTypeOption.Custom;
+                Session["AmmunitionType"] = AmmunitionTypeOption.CustomAmmunition;
                 // Response.Redirect ends the request with a ThreadAbortException, which the catch
                 // swallows so it is not treated as an error.
                 Response.Redirect(SecureBase.GetSecureBase() + "/CustomAmmunition.aspx");
@@ -69,7 +69,7 @@ namespace Belvalia.ReticleCalculator
             {
                 // Switching from custom to factory resets the bullet id for the same reason in the
                 // other direction.
-                if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.Custom, CultureInfo.InvariantCulture))
+                if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.CustomAmmunition, CultureInfo.InvariantCulture))
                 {
                     Session["BulletId"] = 0;
                 }
@@ -83,7 +83,7 @@ namespace Belvalia.ReticleCalculator
                     Session["IsG1"] = true;
                 }
 
-                Session["AmmunitionType"] = AmmunitionTypeOption.Factory;
+                Session["AmmunitionType"] = AmmunitionTypeOption.FactoryAmmunition;
                 Response.Redirect(SecureBase.GetSecureBase() + "/FactoryAmmunition.aspx");
             }
             catch (ThreadAbortException) { }

@@ -36,14 +36,14 @@ namespace Belvalia.ReticleCalculator
 
             // The breadcrumb label follows the ammunition path chosen earlier; with neither Custom
             // nor Factory it keeps its markup text.
-            if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) == Convert.ToInt32(AmmunitionTypeOption.Custom))
+            if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) == Convert.ToInt32(AmmunitionTypeOption.CustomAmmunition))
             {
                 BulletSelectionCrumb.Text    = "Bullet Selection >";
                 BulletSelectionCrumb.ToolTip = "Bullet Selection";
             }
             else
             {
-                if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) == Convert.ToInt32(AmmunitionTypeOption.Factory))
+                if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) == Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition))
                 {
                     BulletSelectionCrumb.Text    = "Factory Ammunition >";
                     BulletSelectionCrumb.ToolTip = "Factory Ammunition";
@@ -172,13 +172,13 @@ namespace Belvalia.ReticleCalculator
             {
                 // Back returns to whichever ammunition page was used; if the type is neither
                 // Custom nor Factory no redirect happens and the page just reloads.
-                if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) == Convert.ToInt32(AmmunitionTypeOption.Custom))
+                if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) == Convert.ToInt32(AmmunitionTypeOption.CustomAmmunition))
                 {
                     Response.Redirect(SecureBase.GetSecureBase() + "/CustomAmmunition.aspx");
                 }
                 else
                 {
-                    if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) == Convert.ToInt32(AmmunitionTypeOption.Factory))
+                    if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) == Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition))
                     {
                         Response.Redirect(SecureBase.GetSecureBase() + "/FactoryAmmunition.aspx");
                     }
@@ -198,13 +198,13 @@ namespace Belvalia.ReticleCalculator
                 // back to the start page.
                 Session[SessionVariableList.Accepted] = false;
 
-                Session[SessionVariableList.AmmunitionType] = AmmunitionTypeOption.Select;
+                Session[SessionVariableList.AmmunitionType] = AmmunitionTypeOption.None;
                 Session[SessionVariableList.MuzzleVelocity] = 0;
                 Session[SessionVariableList.BallisticCoefficient] = 0;
                 Session[SessionVariableList.BulletId] = 0;
                 Session[SessionVariableList.IsG1] = true;
 
-                Session[SessionVariableList.AtmosphericType] = AtmosphericTypeOption.Select;
+                Session[SessionVariableList.AtmosphericType] = AtmosphericTypeOption.None;
                 Session[SessionVariableList.Temperature] = 0;
                 Session[SessionVariableList.Pressure] = 0;
                 Session[SessionVariableList.Humidity] = 0;
@@ -231,14 +231,14 @@ namespace Belvalia.ReticleCalculator
             try
             {
                 if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) ==
-                    Convert.ToInt32(AmmunitionTypeOption.Custom))
+                    Convert.ToInt32(AmmunitionTypeOption.CustomAmmunition))
                 {
                     Response.Redirect(SecureBase.GetSecureBase() + "/CustomAmmunition.aspx");
                 }
                 else
                 {
                     if (Convert.ToInt32(Session[SessionVariableList.AmmunitionType]) ==
-                        Convert.ToInt32(AmmunitionTypeOption.Factory))
+                        Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition))
                     {
                         Response.Redirect(SecureBase.GetSecureBase() + "/FactoryAmmunition.aspx");
                     }

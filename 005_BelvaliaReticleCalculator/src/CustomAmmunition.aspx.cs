@@ -14,8 +14,6 @@ using Belvalia.ModelLayer;
 using Belvalia.ModelLayer.Models;
 using Belvalia.SharedLibrary.Enumerations;
 using Belvalia.SharedLibrary.Enumerations.Reticle;
-using Belvalia.SharedLibrary.SettingsManager;
-using Belvalia.SharedLibrary.Utilities;
 using Belvalia.ValidationFramework;
 using Belvalia.WebLibrary;
 
@@ -848,12 +846,12 @@ namespace Belvalia.ReticleCalculator
             try
             {
                 Session["Accepted"] = false;
-                Session["AmmunitionType"] = AmmunitionTypeOption.NoAmmunitionSelected;
+                Session["AmmunitionType"] = AmmunitionTypeOption.None;
                 Session["MuzzleVelocity"] = 0;
                 Session["BallisticCoefficient"] = 0;
                 Session["BulletId"] = 0;
                 Session["IsG1"] = true;
-                Session["AtmosphericType"] = AtmosphericTypeOption.NotSelected;
+                Session["AtmosphericType"] = AtmosphericTypeOption.None;
                 Session["Temperature"] = 0;
                 Session["Pressure"] = 0;
                 Session["Humidity"] = 0;

@@ -169,15 +169,15 @@ namespace Belvalia.ReticleCalculator
                         if (ammunitions.Count > 0)
                         {
                             AmmunitionWeightText.Text = ammunitions[0].AmmunitionWeight.ToString("###0.####", CultureInfo.InvariantCulture);
-                            MuzzleVelocityText.Value = ammunitions[0].MuzzleVelocity;
+                            MuzzleVelocityText.Value = (double)ammunitions[0].MuzzleVelocity;
 
                             if (G1Radio.Checked == true)
                             {
-                                BallisticCoefficientText.Value = ammunitions[0].G1BallisticCoefficient;
+                                BallisticCoefficientText.Value = (double)ammunitions[0].G1BallisticCoefficient;
                             }
                             else
                             {
-                                BallisticCoefficientText.Value = ammunitions[0].G7BallisticCoefficient;
+                                BallisticCoefficientText.Value = (double)ammunitions[0].G7BallisticCoefficient;
                             }
                         }
                         else
@@ -248,10 +248,10 @@ namespace Belvalia.ReticleCalculator
                         Response.Redirect(SecureBase.GetSecureBase() + "/Default.aspx");
                     }
 
-                    // Because AmmunitionType is set here, the CustomerEquipment checks below are
+                    // Because AmmunitionType is set here, the FactoryAmmunition checks below are
                     // always true on a first load. Reticle results from any earlier run are
                     // cleared.
-                    this.Session["AmmunitionType"] = Belvalia.SharedLibrary.Enumerations.Reticle.AmmunitionTypeOption.CustomerEquipment;
+                    this.Session["AmmunitionType"] = Belvalia.SharedLibrary.Enumerations.Reticle.AmmunitionTypeOption.FactoryAmmunition;
                     this.Session["Reticle600Id"] = 0;
                     this.Session["Reticle1000Id"] = 0;
                     this.Session["Optimum600"] = string.Empty;
@@ -272,7 +272,7 @@ namespace Belvalia.ReticleCalculator
                     BallisticCoefficientText.MaxValue = 1.2500;
                     BallisticCoefficientText.MinValue = 0.0750;
 
-                    if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Belvalia.SharedLibrary.Enumerations.Reticle.AmmunitionTypeOption.CustomerEquipment, CultureInfo.InvariantCulture))
+                    if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Belvalia.SharedLibrary.Enumerations.Reticle.AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture))
                     {
                         if (Convert.ToDouble(Session["MuzzleVelocity"], CultureInfo.InvariantCulture) > 0.0)
                         {
@@ -356,7 +356,7 @@ namespace Belvalia.ReticleCalculator
                     // This runs after LoadAmmunitions so that stored session values win over the
                     // first cartridge's values. Only values at or above the field minimums are
                     // restored.
-                    if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Belvalia.SharedLibrary.Enumerations.Reticle.AmmunitionTypeOption.CustomerEquipment, CultureInfo.InvariantCulture))
+                    if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Belvalia.SharedLibrary.Enumerations.Reticle.AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture))
                     {
                         if (ammunition != null)
                         {
@@ -519,15 +519,15 @@ namespace Belvalia.ReticleCalculator
             if (ammunition != null)
             {
                 AmmunitionWeightText.Text = ammunition.AmmunitionWeight.ToString("###0.####", CultureInfo.InvariantCulture);
-                MuzzleVelocityText.Value = ammunition.MuzzleVelocity;
+                MuzzleVelocityText.Value = (double)ammunition.MuzzleVelocity;
 
                 if (G1Radio.Checked == true)
                 {
-                    BallisticCoefficientText.Value = ammunition.G1BallisticCoefficient;
+                    BallisticCoefficientText.Value = (double)ammunition.G1BallisticCoefficient;
                 }
                 else
                 {
-                    BallisticCoefficientText.Value = ammunition.G7BallisticCoefficient;
+                    BallisticCoefficientText.Value = (double)ammunition.G7BallisticCoefficient;
                 }
             }
             else
@@ -639,12 +639,12 @@ namespace Belvalia.ReticleCalculator
             try
             {
                 Session["Accepted"] = false;
-                Session["AmmunitionType"] = Belvalia.SharedLibrary.Enumerations.Reticle.AmmunitionTypeOption.Nothing;
+                Session["AmmunitionType"] = Belvalia.SharedLibrary.Enumerations.Reticle.AmmunitionTypeOption.None;
                 Session["MuzzleVelocity"] = 0;
                 Session["BallisticCoefficient"] = 0;
                 Session["BulletId"] = 0;
                 Session["IsG1"] = true;
-                Session["AtmosphericType"] = Belvalia.SharedLibrary.Enumerations.Reticle.AtmosphericTypeOption.Default;
+                Session["AtmosphericType"] = Belvalia.SharedLibrary.Enumerations.Reticle.AtmosphericTypeOption.None;
                 Session["Temperature"] = 0;
                 Session["Pressure"] = 0;
                 Session["Humidity"] = 0;

@@ -24,13 +24,13 @@ namespace Belvalia.ReticleCalculator
 
             // Numbers are stored as boxed int zero and the optimum fields as empty strings; later
             // pages must read them back with the same types.
-            Session["AmmunitionType"] = Reticle.AmmunitionTypeOption.Default;
+            Session["AmmunitionType"] = Belvalia.SharedLibrary.Enumerations.Reticle.AmmunitionTypeOption.None;
             Session["MuzzleVelocity"] = 0;
             Session["BallisticCoefficient"] = 0;
             Session["BulletId"] = 0;
             Session["IsG1"] = true;
 
-            Session["AtmosphericType"] = Reticle.AtmosphericTypeOption.Default;
+            Session["AtmosphericType"] = Belvalia.SharedLibrary.Enumerations.Reticle.AtmosphericTypeOption.None;
             Session["Temperature"] = 0;
             Session["Pressure"] = 0;
             Session["Humidity"] = 0;

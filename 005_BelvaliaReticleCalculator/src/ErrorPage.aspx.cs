@@ -47,14 +47,14 @@ namespace Belvalia.ReticleCalculator
             Session["Accepted"] = false;
             // Every stored input goes back to its not-set or zero value, so nothing entered before
             // the error carries into the next calculation.
-            Session["AmmunitionType"] = AmmunitionTypeOption.Notset;
+            Session["AmmunitionType"] = AmmunitionTypeOption.None;
             Session["MuzzleVelocity"] = 0;
             Session["BallisticCoefficient"] = 0;
             Session["BulletId"] = 0;
             // This one resets to true rather than false; any page reading it after an error sees
             // G1 as the default.
             Session["IsG1"] = true;
-            Session["AtmosphericType"] = AtmosphericTypeOption.Notset;
+            Session["AtmosphericType"] = AtmosphericTypeOption.None;
             Session["Temperature"] = 0;
             Session["Pressure"] = 0;
             Session["Humidity"] = 0;

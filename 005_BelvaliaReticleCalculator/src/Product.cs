@@ -26,13 +26,13 @@ namespace Belvalia.ReticleCalculator
             // run never inherits earlier choices.
             Session[SessionVariableList.Accepted] = false;
 
-            Session[SessionVariableList.AmmunitionType] = AmmunitionTypeOption.Select;
+            Session[SessionVariableList.AmmunitionType] = AmmunitionTypeOption.None;
             Session[SessionVariableList.MuzzleVelocity] = 0;
             Session[SessionVariableList.BallisticCoefficient] = 0;
             Session[SessionVariableList.BulletId] = 0;
             Session[SessionVariableList.IsG1] = true;
 
-            Session[SessionVariableList.AtmosphericType] = AtmosphericTypeOption.Select;
+            Session[SessionVariableList.AtmosphericType] = AtmosphericTypeOption.None;
             Session[SessionVariableList.Temperature] = 0;
             Session[SessionVariableList.Pressure] = 0;
             Session[SessionVariableList.Humidity] = 0;

@@ -250,7 +250,7 @@ namespace Belvalia.ReticleCalculator
             string BulletTypeBCSource = string.Empty;
             // Factory ammunition has no caliber, so BulletCaliber stays 0 in that branch. The
             // caliber row is only written for custom bullets.
-            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.Yes, CultureInfo.InvariantCulture))
+            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture))
             {
                 Belvalia.ModelLayer.Models.Ammunition anAmmunition;
                 anAmmunition = null;
@@ -318,7 +318,7 @@ namespace Belvalia.ReticleCalculator
                 top = Belvalia.ReticleCalculator.Properties.Resources.InputTableAlternateRowTop;
             }
 
-            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.No, CultureInfo.InvariantCulture))
+            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.CustomAmmunition, CultureInfo.InvariantCulture))
             {
                 sb.Append(top);
                 sb.Append(Belvalia.ReticleCalculator.Properties.Resources.InputTableLeftColumnTop);
@@ -396,7 +396,7 @@ namespace Belvalia.ReticleCalculator
                     top = Belvalia.ReticleCalculator.Properties.Resources.InputTableAlternateRowTop;
                 }
             }
-            else if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.Yes, CultureInfo.InvariantCulture))
+            else if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture))
             {
                 sb.Append(top);
                 sb.Append(Belvalia.ReticleCalculator.Properties.Resources.InputTableLeftColumnTop);
@@ -496,11 +496,11 @@ namespace Belvalia.ReticleCalculator
                 top = Belvalia.ReticleCalculator.Properties.Resources.InputTableAlternateRowTop;
             }
 
-            // Each atmospheric option shows different rows. Yes shows entered temperature,
-            // pressure and humidity plus a computed density altitude. Cold shows altitude and
-            // computes density altitude from it. Yes2 shows the stored altitude directly as
+            // Each atmospheric option shows different rows. Temperature shows entered temperature,
+            // pressure and humidity plus a computed density altitude. Altitude shows altitude and
+            // computes density altitude from it. Density shows the stored altitude directly as
             // density altitude. Any other value shows fixed default figures.
-            if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.Yes, CultureInfo.InvariantCulture))
+            if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.Temperature, CultureInfo.InvariantCulture))
             {
                 sb.Append(top);
                 sb.Append(Belvalia.ReticleCalculator.Properties.Resources.InputTableLeftColumnTop);
@@ -569,7 +569,7 @@ namespace Belvalia.ReticleCalculator
                 sb.Append(Belvalia.ReticleCalculator.Properties.Resources.InputTableColumnBottom);
                 sb.Append(Belvalia.ReticleCalculator.Properties.Resources.InputTableRowBottom);
             }
-            else if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.Cold, CultureInfo.InvariantCulture))
+            else if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.Altitude, CultureInfo.InvariantCulture))
             {
                 sb.Append(top);
                 sb.Append(Belvalia.ReticleCalculator.Properties.Resources.InputTableLeftColumnTop);
@@ -636,9 +636,9 @@ namespace Belvalia.ReticleCalculator
                 sb.Append(Belvalia.ReticleCalculator.Properties.Resources.InputTableColumnBottom);
                 sb.Append(Belvalia.ReticleCalculator.Properties.Resources.InputTableRowBottom);
             }
-            else if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.Yes2, CultureInfo.InvariantCulture))
+            else if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.Density, CultureInfo.InvariantCulture))
             {
-                // Under Yes2 the value stored in Altitude is displayed as density altitude without
+                // Under Density the value stored in Altitude is displayed as density altitude without
                 // any conversion.
                 sb.Append(top);
                 sb.Append(Belvalia.ReticleCalculator.Properties.Resources.InputTableLeftColumnTop);
@@ -1076,12 +1076,13 @@ namespace Belvalia.ReticleCalculator
         {
             try
             {
-                // Only the No and Yes types redirect. Any other type leaves the user on this page.
-                if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.No, CultureInfo.InvariantCulture))
+                // Only the CustomAmmunition and FactoryAmmunition types redirect. Any other type
+                // leaves the user on this page.
+                if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.CustomAmmunition, CultureInfo.InvariantCulture))
                 {
                     Response.Redirect(SecureBase.GetSecureBase() + "/CustomAmmunition.aspx");
                 }
-                else if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.Yes, CultureInfo.InvariantCulture))
+                else if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture))
                 {
                     Response.Redirect(SecureBase.GetSecureBase() + "/FactoryAmmunition.aspx");
                 }
@@ -1127,13 +1128,13 @@ namespace Belvalia.ReticleCalculator
         protected void Page_Load(object sender, EventArgs e)
         {
             // The crumb text follows the ammunition type on every request. A type that is neither
-            // No nor Yes leaves the text as it is in the markup.
-            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.No, CultureInfo.InvariantCulture))
+            // CustomAmmunition nor FactoryAmmunition leaves the text as it is in the markup.
+            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.CustomAmmunition, CultureInfo.InvariantCulture))
             {
                 BulletSelectionCrumb.Text = "Bullet Selection >";
                 BulletSelectionCrumb.ToolTip = "Bullet Selection";
             }
-            else if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.Yes, CultureInfo.InvariantCulture))
+            else if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture))
             {
                 BulletSelectionCrumb.Text = "Factory Ammunition >";
                 BulletSelectionCrumb.ToolTip = "Factory Ammunition";

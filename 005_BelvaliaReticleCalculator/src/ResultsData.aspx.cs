@@ -72,7 +72,7 @@ namespace Belvalia.ReticleCalculator
                 StringBuilder strScopes = null;
                 StringBuilder strRows = null;
 
-                Reticle reticle = null;
+                Belvalia.ModelLayer.Models.Reticle reticle = null;
                 String absoluteFilePath = String.Empty;
 
                 foreach (var reticleType in reticleTypeList)
@@ -441,7 +441,7 @@ namespace Belvalia.ReticleCalculator
         private void Load600Data()
         {
             StringBuilder sb = new StringBuilder();
-            Reticle reticle = null;
+            Belvalia.ModelLayer.Models.Reticle reticle = null;
             String reticleName = String.Empty;
 
             // The header and the best match statement are built only when a mean list exists.
@@ -755,7 +755,7 @@ namespace Belvalia.ReticleCalculator
         private void Load1000Data()
         {
             StringBuilder sb = new StringBuilder();
-            Reticle reticle = null;
+            Belvalia.ModelLayer.Models.Reticle reticle = null;
             String reticleName = String.Empty;
 
             // The header and the statement are built only when a 1000 mean list exists. Otherwise
@@ -1138,7 +1138,7 @@ namespace Belvalia.ReticleCalculator
             String bulletDescription = String.Empty;
             // The description fields are filled from either the ammunition or the bullet record,
             // depending on the ammunition type stored in session.
-            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.Manufacturer, CultureInfo.InvariantCulture))
+            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture))
             {
                 Belvalia.ModelLayer.Models.Ammunition ammunition = null;
                 // A ValidationException from the lookup is swallowed. The summary then shows empty
@@ -1160,7 +1160,7 @@ namespace Belvalia.ReticleCalculator
             }
             else
             {
-                // Any ammunition type other than Manufacturer reads a bullet record. Only this
+                // Any ammunition type other than FactoryAmmunition reads a bullet record. Only this
                 // path sets caliber.
                 Bullet bullet = null;
                 try
@@ -1209,7 +1209,7 @@ namespace Belvalia.ReticleCalculator
             }
 
             //caliber
-            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.Bullet, CultureInfo.InvariantCulture))
+            if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.CustomAmmunition, CultureInfo.InvariantCulture))
             {
                 //caliber
                 inputString.Append(rowTop);
@@ -1295,7 +1295,7 @@ namespace Belvalia.ReticleCalculator
                     rowTop = Properties.Resources.InputTableAlternateRowTop;
                 }
             }
-            else if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.Manufacturer, CultureInfo.InvariantCulture))
+            else if (Convert.ToInt32(Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture))
             {
                 //manufacturer
                 inputString.Append(rowTop);
@@ -1406,7 +1406,7 @@ namespace Belvalia.ReticleCalculator
 
             // The weather rows depend on the atmospheric type. Each branch shows only the inputs
             // that option uses.
-            if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.PersonalWeatherStation, CultureInfo.InvariantCulture))
+            if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.Temperature, CultureInfo.InvariantCulture))
             {
                 //temperature
                 inputString.Append(rowTop);
@@ -1487,7 +1487,7 @@ namespace Belvalia.ReticleCalculator
                 inputString.Append(Properties.Resources.InputTableColumnBottom);
                 inputString.Append(Properties.Resources.InputTableRowBottom);
             }
-            else if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.ElevationAdjustment, CultureInfo.InvariantCulture))
+            else if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.Altitude, CultureInfo.InvariantCulture))
             {
                 //altitude
                 inputString.Append(rowTop);
@@ -1567,7 +1567,7 @@ namespace Belvalia.ReticleCalculator
                 inputString.Append(Properties.Resources.InputTableColumnBottom);
                 inputString.Append(Properties.Resources.InputTableRowBottom);
             }
-            else if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.DensityAltitude, CultureInfo.InvariantCulture))
+            else if (Convert.ToInt32(Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(AtmosphericTypeOption.Density, CultureInfo.InvariantCulture))
             {
                 //density altitude
                 inputString.Append(rowTop);

@@ -7,6 +7,7 @@ using System.Globalization;
 using Telerik.Web.UI;
 
 using Belvalia.SharedLibrary;
+using Enumerations = Belvalia.SharedLibrary.Enumerations;
 using Belvalia.ModelLayer.Models;
 using Belvalia.WebLibrary;
 using Belvalia.BusinessLayer;
@@ -117,10 +118,10 @@ namespace Belvalia.ReticleCalculator {
 				RestartButton.TabIndex = 12;
 
 				// Set bullet selection toolbar item title (ie.Basic Information, Bullet Selection, Factory Ammo)
-                if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.Custom, CultureInfo.InvariantCulture)) {
+                if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.CustomAmmunition, CultureInfo.InvariantCulture)) {
 					BulletSelectionCrumb.Text = "Bullet Selection >";
 					BulletSelectionCrumb.ToolTip = "Bullet Selection";
-                } else if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.Factory, CultureInfo.InvariantCulture)) {
+                } else if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture)) {
 					BulletSelectionCrumb.Text = "Factory Ammunition >";
 					BulletSelectionCrumb.ToolTip = "Factory Ammunition";
 				}
@@ -135,7 +136,7 @@ namespace Belvalia.ReticleCalculator {
 				}
                 // Each atmospheric mode decides which of the four generic boxes are used and what
                 // they mean. The mapping is:
-                if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Standard, CultureInfo.InvariantCulture)) {
+                if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Default, CultureInfo.InvariantCulture)) {
 					// The run of non-breaking spaces pads the label's rendered width. The tooltip
 					// carries the plain text.
 					TextBox1Label.Text = "Altitude (Feet)&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;";
@@ -258,7 +259,7 @@ namespace Belvalia.ReticleCalculator {
 					TextBox4.Visible = false;
 					TextBox4.Value = 0;
                     TextBox4Text.Text = "<br />";
-                } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.DensityAltitude, CultureInfo.InvariantCulture)) {
+                } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Density, CultureInfo.InvariantCulture)) {
                     // In DensityAltitude mode the value the user enters is stored under the
                     // Altitude session key.
                     TextBox1Label.Text = "Density Altitude (Feet)";
@@ -342,7 +343,7 @@ namespace Belvalia.ReticleCalculator {
 				double dblBulletWeight = 0;
                 // Factory ammunition and custom bullets keep their weight in different tables.
                 // BulletId is read against whichever table matches AmmunitionType.
-                if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.Factory, CultureInfo.InvariantCulture)) {
+                if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture)) {
 
 					Belvalia.ModelLayer.Models.Ammunition oAmmunition = null;
                     oAmmunition = Belvalia.BusinessLayer.Ammunition.GetAmmunitionByAmmunitionId(Convert.ToInt64(Session["BulletId"], CultureInfo.InvariantCulture));
@@ -434,7 +435,7 @@ namespace Belvalia.ReticleCalculator {
                     // Returning early skips the remaining mode branches. Standard mode has no
                     // branch here, so it only shows the fixed text set earlier.
                     return;
-                } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.DensityAltitude, CultureInfo.InvariantCulture)) {
+                } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Density, CultureInfo.InvariantCulture)) {
                     // Density altitude is read back from the Altitude key, matching where
                     // BestReticleButton_Click stores it in this mode.
                     TextBox1.Value = Convert.ToDouble(Session["Altitude"], CultureInfo.InvariantCulture);
@@ -518,9 +519,9 @@ namespace Belvalia.ReticleCalculator {
             try {
                 // The crumb goes back to whichever bullet page matches the ammunition type. For
                 // any other type the click does nothing.
-                if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.Custom, CultureInfo.InvariantCulture)) {
+                if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.CustomAmmunition, CultureInfo.InvariantCulture)) {
                     Response.Redirect(SecureBase.GetSecureBase().ToString() + "/CustomAmmunition.aspx");
-                } else if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.Factory, CultureInfo.InvariantCulture)) {
+                } else if (Convert.ToInt32(this.Session["AmmunitionType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AmmunitionTypeOption.FactoryAmmunition, CultureInfo.InvariantCulture)) {
                     Response.Redirect(SecureBase.GetSecureBase().ToString() + "/FactoryAmmunition.aspx");
                 }
             } catch (ThreadAbortException) {
@@ -655,7 +656,7 @@ namespace Belvalia.ReticleCalculator {
 					Session["Temperature"] = decTemperature;
 					Session["Pressure"] = 0;
 					Session["Humidity"] = decHumidity;
-                } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.DensityAltitude, CultureInfo.InvariantCulture)) {
+                } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Density, CultureInfo.InvariantCulture)) {
 					// Check Density Altitude
 					decimal decDensityAlt = 0;
 					bool blnDensityAlt = false;
@@ -993,7 +994,7 @@ namespace Belvalia.ReticleCalculator {
 					dblDensityAlt = GetDensityAltitudeForAltitude((double)decAltitude, (double)decTemperature, (double)decHumidity);
 					TextBox4Text.Text = dblDensityAlt.ToString("#####0", CultureInfo.InvariantCulture) + "<br />";
                 }
-            } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.DensityAltitude, CultureInfo.InvariantCulture)) {
+            } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Density, CultureInfo.InvariantCulture)) {
                 if (e.Argument == "AtmosphereChanged1") {
                     // Ajax request to update the text field
                     RadAjaxManager manager = RadAjaxManager.GetCurrent(Page);
@@ -1186,7 +1187,7 @@ namespace Belvalia.ReticleCalculator {
 
             // Standard mode has fixed atmospheric values, so only ballistic coefficient and muzzle
             // velocity become editable.
-            if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Standard, CultureInfo.InvariantCulture)) {
+            if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Default, CultureInfo.InvariantCulture)) {
                 // No text fields
             } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Temperature, CultureInfo.InvariantCulture)) {
                 TextBox1.Visible = true;
@@ -1257,7 +1258,7 @@ namespace Belvalia.ReticleCalculator {
 				dblDensityAlt = GetDensityAltitudeForAltitude ((double) decAltitude, (double) decTemperature, (double) decHumidity);
 
 				TextBox4Text.Text = dblDensityAlt.ToString ("#####0", CultureInfo.InvariantCulture) + "<br />";
-            } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.DensityAltitude, CultureInfo.InvariantCulture)) {
+            } else if (Convert.ToInt32(this.Session["AtmosphericType"], CultureInfo.InvariantCulture) == Convert.ToInt32(Enumerations.Reticle.AtmosphericTypeOption.Density, CultureInfo.InvariantCulture)) {
                 TextBox1.Visible = true;
                 TextBox1.Enabled = true;
                 TextBox1Text.Text = "<br />";

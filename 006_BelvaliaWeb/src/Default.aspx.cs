@@ -132,8 +132,8 @@ namespace Belvalia.Web
          this.PasswordText.MaxLength = 50;
          this.PasswordText.TextMode = InputMode.Password;
 
-         this.WelcomeMessage.Text = PageUtility.GetGeneralPageText(TextAndLabels.DefaultLogOn_WelcomeMessageText, TextAndLabels.DefaultLogOn_WelcomeMessageToolTip, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.None, string.Empty);
-         this.Instructions.Text = PageUtility.GetGeneralPageText(TextAndLabels.DefaultLogOn_InstructionsText, TextAndLabels.DefaultLogOn_InstructionsToolTip, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.None, string.Empty);
+         this.WelcomeMessage.Text = PageUtility.GetGeneralPageText(TextAndLabels.DefaultLogOn_WelcomeMessageText, TextAndLabels.DefaultLogOn_WelcomeMessageToolTip, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.PageText, string.Empty);
+         this.Instructions.Text = PageUtility.GetGeneralPageText(TextAndLabels.DefaultLogOn_InstructionsText, TextAndLabels.DefaultLogOn_InstructionsToolTip, Belvalia.SharedLibrary.Enumerations.General.GeneralPageTextTypeOption.PageText, string.Empty);
 
          CustomControlStyles.ChangeLabelStyle(this.LogOnIdLabel, Belvalia.SharedLibrary.Resources.General.TextAndLabels.General_LogOnLabelText, Belvalia.SharedLibrary.Resources.General.TextAndLabels.General_LogOnLabelToolTip, true);
          CustomControlStyles.ChangeLabelStyle(this.PasswordLabel, Belvalia.SharedLibrary.Resources.General.TextAndLabels.General_PasswordLabelText, Belvalia.SharedLibrary.Resources.General.TextAndLabels.General_PasswordLabelToolTip, true);

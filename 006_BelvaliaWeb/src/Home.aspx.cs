@@ -6,6 +6,7 @@ namespace Belvalia.Web
    using Belvalia.WebLibrary;
    using System;
    using System.Threading;
+   using System.Web.UI;
    using System.Web.UI.WebControls;
 
    /// <summary>

@@ -62,7 +62,7 @@ namespace Belvalia.Web
                 DoPageSetupChores();
 
                 // set control properties and bind values
-                LogOffMessage.Text = PageUtility.GetGeneralPageText(TextAndLabels.LogOff_LogOffMessageText, TextAndLabels.LogOff_LogOffMessageToolTip, GeneralPageTextTypeOption.Information, string.Empty);
+                LogOffMessage.Text = PageUtility.GetGeneralPageText(TextAndLabels.LogOff_LogOffMessageText, TextAndLabels.LogOff_LogOffMessageToolTip, GeneralPageTextTypeOption.PageText, string.Empty);
 
                 // redirect if not postback
                 if (!this.Page.IsPostBack)
