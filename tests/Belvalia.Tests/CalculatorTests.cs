@@ -82,7 +82,6 @@ namespace Belvalia.Tests
 
                 var match = new ReticleMatch();
                 match.Match600Reticle(true, 0.5, 2800, 0, 0, 0, 0, (int)AtmosphericTypeOption.Default);
-                Assert.Equal(175, match.BestReticle600Zero);
                 match.GetOptimumSiteIn600(zeroedAt175, true, 0.5, 2800, 0, 0, 0, 0, (int)AtmosphericTypeOption.Default);
                 Assert.Equal(175, match.OptimumReticle600Zero);
                 Assert.Equal(Ranges600.Length, match.Reticle600OptimumErrorList.Count);

@@ -1,0 +1,61 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CustomAmmunition.aspx.cs" Inherits="Belvalia.ReticleCalculator.CustomAmmunition" MasterPageFile="~/Main.Master" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="MainContent" runat="server">
+    <telerik:RadAjaxManagerProxy ID="AjaxManagerProxy1" runat="server" />
+    <input type="hidden" id="ToFocusID" runat="server" />
+    <div class="Crumbs">
+        <asp:LinkButton ID="SelectAmmunitionCrumb" runat="server" Text="Select Ammunition >" ToolTip="Select Ammunition" OnClick="SelectAmmunitionCrumb_Click" />
+        Bullet Selection
+    </div>
+    <h2>Bullet Selection</h2>
+    <p>Select the Ballistic Coefficient Type (G1 or G7), then the Caliber, Weight, Manufacturer/Brand and Bullet
+        below, and enter your Muzzle Velocity.</p>
+    <table class="FieldTable">
+        <tr>
+            <td><asp:Label ID="BallisticCoefficientTypeLabel" runat="server" Text="Ballistic Coefficient Type" /></td>
+            <td>
+                <asp:RadioButton ID="G1Radio" runat="server" GroupName="BallisticCoefficientType" Text="G1" AutoPostBack="true" OnCheckedChanged="G1Radio_CheckedChanged" />
+                <asp:RadioButton ID="G7Radio" runat="server" GroupName="BallisticCoefficientType" Text="G7" AutoPostBack="true" OnCheckedChanged="G7Radio_CheckedChanged" />
+                <asp:Literal ID="BulletsNotFoundText" runat="server" />
+            </td>
+        </tr>
+        <tr>
+            <td><asp:Label ID="CaliberLabel" runat="server" Text="Caliber (in)" AssociatedControlID="CaliberCombo" /></td>
+            <td><telerik:RadComboBox ID="CaliberCombo" runat="server" AutoPostBack="true" OnSelectedIndexChanged="CaliberCombo_SelectedIndexChanged" /></td>
+        </tr>
+        <tr>
+            <td><asp:Label ID="WeightLabel" runat="server" Text="Weight (gr)" AssociatedControlID="WeightCombo" /></td>
+            <td><telerik:RadComboBox ID="WeightCombo" runat="server" AutoPostBack="true" OnSelectedIndexChanged="WeightCombo_SelectedIndexChanged" /></td>
+        </tr>
+        <tr>
+            <td><asp:Label ID="ManufacturerLabel" runat="server" Text="Manufacturer/Brand" AssociatedControlID="ManufacturerCombo" /></td>
+            <td><telerik:RadComboBox ID="ManufacturerCombo" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ManufacturerCombo_SelectedIndexChanged" /></td>
+        </tr>
+        <tr>
+            <td><asp:Label ID="BulletLabel" runat="server" Text="Bullet" AssociatedControlID="BulletCombo" /></td>
+            <td>
+                <telerik:RadComboBox ID="BulletCombo" runat="server" AutoPostBack="true" OnSelectedIndexChanged="BulletCombo_SelectedIndexChanged"
+                    OnDataBound="BulletCombo_DataBound" OnItemDataBound="BulletCombo_ItemDataBound">
+                    <HeaderTemplate>Bullet Type -- BC Source, <asp:Literal ID="BallisticCoefficientColumnLabel" runat="server" /></HeaderTemplate>
+                </telerik:RadComboBox>
+            </td>
+        </tr>
+        <tr>
+            <td><asp:Label ID="BulletWeightLabel" runat="server" Text="Bullet Weight (gr)" /></td>
+            <td><asp:Label ID="BulletWeightText" runat="server" /></td>
+        </tr>
+        <tr>
+            <td><asp:Label ID="BallisticCoefficientLabel" runat="server" Text="Ballistic Coefficient" AssociatedControlID="BallisticCoefficientText" /></td>
+            <td><telerik:RadNumericTextBox ID="BallisticCoefficientText" runat="server" ClientEvents-OnValueChanged="BallisticCoefficientText_ValueChanged" /></td>
+        </tr>
+        <tr>
+            <td><asp:Label ID="MuzzleVelocityLabel" runat="server" Text="Muzzle Velocity (f/s)" AssociatedControlID="MuzzleVelocityText" /></td>
+            <td><telerik:RadNumericTextBox ID="MuzzleVelocityText" runat="server" ClientEvents-OnValueChanged="MuzzleVelocityText_ValueChanged" /></td>
+        </tr>
+    </table>
+    <asp:Literal ID="PageEntryError" runat="server" />
+    <div class="Buttons">
+        <asp:LinkButton ID="SubmitButton" runat="server" Text="Submit" ToolTip="Submit" OnClick="SubmitButton_Click" />
+        <asp:LinkButton ID="BackButton" runat="server" Text="Back" ToolTip="Back" OnClick="BackButton_Click" />
+        <asp:LinkButton ID="RestartButton" runat="server" Text="Restart" ToolTip="Restart" OnClick="RestartButton_Click" />
+    </div>
+</asp:Content>
