@@ -7,8 +7,10 @@ namespace Belvalia.WebLibrary
 {
     /// <summary>
     /// Principal whose roles are copied and sorted once at construction and then checked by
-    /// membership.
+    /// membership. It is serializable because the request thread's principal crosses into the
+    /// host's application domain.
     /// </summary>
+    [Serializable]
     public class CustomPrincipal : IPrincipal
     {
         #region Private Properties
