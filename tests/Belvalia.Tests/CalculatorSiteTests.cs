@@ -96,14 +96,23 @@ namespace Belvalia.Tests
         [Fact]
         public void AnOutOfRangeTemperatureIsRefused()
         {
-            Browser b = Start("CustomAmmunitionButton");
-            b.Post(new Dictionary<string, string> { { "$BallisticCoefficientText", "0.5" }, { "$MuzzleVelocityText", "2600" } }, target: "ctl00$MainContent$SubmitButton");
-            Click(b, "TemperatureButton");
-            Click(b, "ModifyButton");
-            b.Post(new Dictionary<string, string> { { "$TextBox1", "121" } }, target: "ctl00$MainContent$BestReticleButton");
+            using (var data = new TestData())
+            {
+                string maker = "Refused maker " + Run;
+                Assert.True(BusinessLayer.Bullets.InsertBullet(0.308m, 150m, maker, "FMJ", "Lab", 0.4m, 0m));
+                data.Bullets.Add(BusinessLayer.Bullets.GetG1Bullets(0.308m, 150m, maker).Single().BulletId);
+                Browser b = Start("CustomAmmunitionButton");
+                Choose(b, "CaliberCombo", "0.308");
+                Choose(b, "WeightCombo", "150");
+                Choose(b, "ManufacturerCombo", maker);
+                b.Post(new Dictionary<string, string> { { "$MuzzleVelocityText", "2600" } }, target: "ctl00$MainContent$SubmitButton");
+                Click(b, "TemperatureButton");
+                Click(b, "ModifyButton");
+                b.Post(new Dictionary<string, string> { { "$TextBox1", "121" } }, target: "ctl00$MainContent$BestReticleButton");
 
-            Assert.EndsWith("/Confirmation.aspx", b.Url.AbsolutePath);
-            Assert.Contains(">Please enter a temperature.<br />", b.Html);
+                Assert.EndsWith("/Confirmation.aspx", b.Url.AbsolutePath);
+                Assert.Contains(">Please enter a temperature.<br />", b.Html);
+            }
         }
 
         /// <summary>
