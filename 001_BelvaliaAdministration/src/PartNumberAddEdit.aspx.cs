@@ -417,16 +417,15 @@ namespace Belvalia.Administration
 						TextAndLabels.PartNumberAddEdit_InstructionsText,
 						ValidationTypeOption.Standard);
 
-				// Order matters: scopes are bound first, edit data then sets the ids, but
-				// LoadScopes has already selected the scope, so in edit mode the scope
-				// preselection relies on the combo staying disabled with the stored value.
-				LoadScopes();
+				// Order matters: edit data sets the stored ids first, so LoadScopes and
+				// LoadReticles select the stored scope and reticle.
 				if (Convert.ToInt64(
 				this.Session["TableId1"],
 				CultureInfo.InvariantCulture) != 0)
 				{
 					LoadPartNumberData();
 				}
+				LoadScopes();
 				// Reticles follow whatever scope is now selected; with an empty scope list this
 				// conversion fails.
 				_ScopeId = Convert.ToInt64(

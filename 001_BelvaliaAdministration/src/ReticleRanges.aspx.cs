@@ -404,7 +404,8 @@ namespace Belvalia.Administration
         protected void ReticleRangeGrid_NeedDataSource(object sender, GridNeedDataSourceEventArgs e)
         {
             // Only the data source is supplied here. The grid does its own binding after this
-            // event.
+            // event. The field does not survive a paging postback, so it is read from the combo.
+            _SelectedReticleId = Convert.ToInt64(ReticleCombo.SelectedValue, CultureInfo.InvariantCulture);
             LoadReticleRanges(true);
 
             if (PageValidation.HasValidationMessages())

@@ -30,3 +30,14 @@ function AjaxPanelRequestStart(sender, args) {
 
 function AjaxPanelResponseEnd(sender, args) {
 }
+
+// List pages' grid buttons: once the OK/Cancel dialog is confirmed with the text of the hidden input
+// messageId, the row id goes into the page's hidden input idInput and the event ("Edit" or
+// "Delete") into PageEventHidden, and the page posts back; Page_Load acts on the two values.
+function ConfirmPageEvent(messageId, idInput, id, pageEvent) {
+    ShowOkCancelDialog(document.getElementById(messageId).value, function () {
+        document.getElementById(idInput).value = id;
+        document.getElementById('PageEventHidden').value = pageEvent;
+        __doPostBack('', '');
+    });
+}
