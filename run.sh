@@ -19,9 +19,6 @@ CALCULATOR_FASTCGI_PORT=$((9081 + P))
 SQLSERVER_PORT=14330
 MYSQL="Server=127.0.0.1;Port=3306;Database=belvalia;User ID=belvalia;Password=belvalia"
 export MONO_IOMAP=all
-# Mono cannot make a culture of the C locale; the failed lookup at start leaves the first request
-# thread unable to end a later Response.Redirect, so the sites run in a culture Mono knows.
-export LANG=en_US.UTF-8
 
 install() {
   local missing=""

@@ -183,6 +183,16 @@ namespace Belvalia.Web
 
       protected void Application_BeginRequest(object sender, EventArgs e)
       {
+         // On Mono a request that ended in an unhandled exception can leave its thread unable to
+         // end a later Response.Redirect; an abort that is caught and reset here clears that state.
+         try
+         {
+            System.Threading.Thread.CurrentThread.Abort();
+         }
+         catch (System.Threading.ThreadAbortException)
+         {
+            System.Threading.Thread.ResetAbort();
+         }
       }
 
       protected void Application_AuthenticateRequest(object sender, EventArgs e)
