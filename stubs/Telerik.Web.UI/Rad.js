@@ -99,7 +99,11 @@ var RadClient = (function () {
                 });
                 call(options.start, o, args);
                 if (!args.cancel) {
-                    __doPostBack(options.uid, argument);
+                    // The full postback waits a moment: when leaving a box for a button sent the
+                    // request, the button's own postback follows at once and goes instead.
+                    var post = window.__doPostBack;
+                    var timer = setTimeout(function () { window.__doPostBack = post; post(options.uid, argument); }, 300);
+                    window.__doPostBack = function (target, arg) { clearTimeout(timer); window.__doPostBack = post; post(target, arg); };
                 }
             };
             o.ajaxRequestWithTarget = function (target, argument) {
