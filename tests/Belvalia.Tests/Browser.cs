@@ -19,6 +19,7 @@ namespace Belvalia.Tests
         public static readonly string Calculator = "http://127.0.0.1:" + (8081 + Offset);
 
         private readonly HttpClient _client;
+        private bool _hasIcon;
 
         public Browser()
         {
@@ -107,6 +108,14 @@ namespace Belvalia.Tests
         {
             Url = response.RequestMessage.RequestUri;
             Html = response.Content.ReadAsStringAsync().Result;
+            // After each page a browser asks for the site's icon until it has one.
+            if (!_hasIcon)
+            {
+                using (var icon = _client.GetAsync(new Uri(Url, "/favicon.ico")).Result)
+                {
+                    _hasIcon = icon.IsSuccessStatusCode && icon.RequestMessage.RequestUri.AbsolutePath == "/favicon.ico";
+                }
+            }
             return this;
         }
 
