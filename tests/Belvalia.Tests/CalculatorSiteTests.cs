@@ -181,15 +181,6 @@ namespace Belvalia.Tests
             private readonly List<long> _reticles = new List<long>();
             private long _scopeId;
 
-            /// <summary>
-            /// A first reticle with every mark at 0, so the test's own reticles are never first in
-            /// GetAllReticles (ReticleMatch skips the first).
-            /// </summary>
-            public TestData()
-            {
-                Reticle(2, Ranges1000, range => 0);
-            }
-
             public string Name(long reticleId)
             {
                 return "Site " + Run + " " + _reticles.IndexOf(reticleId);

@@ -54,6 +54,23 @@ namespace Belvalia.Tests
         }
 
         [Fact]
+        public void TheFirstReticleInTheListIsScoredAndRecommended()
+        {
+            using (var reticles = new TestReticles())
+            {
+                long fitting = reticles.Add(1, Ranges600, Drops(true, 0.505, 2600, 0.0021723, 200));
+                reticles.Add(1, Ranges600, r => Drops(true, 0.505, 2600, 0.0021723, 200)(r) + 1);
+                Assert.Equal(fitting, BusinessLayer.Reticles.GetAllReticles()[0].ReticleId);
+
+                var match = new ReticleMatch();
+                match.Match600Reticle(true, 0.505, 2600, 0, 0, 0, 0, (int)AtmosphericTypeOption.Default);
+                Assert.Equal(fitting, match.Reticle600MeanList[0].ReticleId);
+                match.GetOptimumSiteIn600(fitting, true, 0.505, 2600, 0, 0, 0, 0, (int)AtmosphericTypeOption.Default);
+                Assert.Equal(200, match.OptimumReticle600Zero);
+            }
+        }
+
+        [Fact]
         public void TheVelocity1000ReticleWhoseMarksFitTheG7DropsInTheMeasuredAirIsChosen()
         {
             var air = new DensityAltitude();
