@@ -286,15 +286,15 @@ namespace Belvalia.Administration
                     this.AmmunitionIdInfo.Text                              = ammunition.AmmunitionId.ToString(CultureInfo.InvariantCulture) + "<br /><br />";
 
                     // The stored names are HTML-encoded. They are decoded here so they can be
-                    // compared with the list item text during preselection, while the combo Text
-                    // below keeps the stored form.
+                    // compared with the list item text during preselection, and the combo Text
+                    // below shows the decoded form.
                     this._Manufacturer                                   = Server.HtmlDecode(ammunition.ManufacturerName);
                     this._Cartridge                                      = Server.HtmlDecode(ammunition.Cartridge);
                     this._Description                                    = Server.HtmlDecode(ammunition.AmmunitionDescription);
 
-                    this.ManufacturerCombo.Text                             = ammunition.ManufacturerName;
-                    this.CartridgeCombo.Text                                = ammunition.Cartridge;
-                    this.DescriptionCombo.Text                              = ammunition.AmmunitionDescription;
+                    this.ManufacturerCombo.Text                             = this._Manufacturer;
+                    this.CartridgeCombo.Text                                = this._Cartridge;
+                    this.DescriptionCombo.Text                              = this._Description;
                     this.AmmunitionWeightText.Value                         = (double?) ammunition.AmmunitionWeight;
                     this.G1BallisticCoefficientText.Value                   = (double?) ammunition.G1BallisticCoefficient;
                     this.G7BallisticCoefficientText.Value                   = (double?) ammunition.G7BallisticCoefficient;
