@@ -662,15 +662,15 @@ namespace Belvalia.Administration
                         // The image URL is built from the secure base, the reticle id and the
                         // stored file name. For example, id 7 with file "a.png" gives base +
                         // "/Uploads/Reticles/7/Image/a.png".
-                        imgReticleImage.Attributes.Add("onclick", "ReticleImageButtonClick('" + SecureBase.GetSecureBase() + "/" + "Uploads/Reticles/" + item["ReticleId"].Text + "/Image/" + item["ReticleImage"].Text + "'); return false;");
+                        imgReticleImage.Attributes.Add("onclick", "ReticleImageButtonClick('" + SecureBase.GetSecureBase() + "/" + "Uploads/Reticles/" + item["ReticleId"].Text + "/Image/" + HttpUtility.JavaScriptStringEncode(item["ReticleImage"].Text) + "'); return false;");
 
                         ImageButton imgReticleLink = (ImageButton)item["ReticleDetailLinkColumnButton"].Controls[0];
                         // The detail link and the web link both use the same client function; only
                         // the URL passed differs.
-                        imgReticleLink.Attributes.Add("onclick", "ReticleWebLinkButtonClick('" + item["ReticleDetailLink"].Text + "'); return false;");
+                        imgReticleLink.Attributes.Add("onclick", "ReticleWebLinkButtonClick('" + HttpUtility.JavaScriptStringEncode(item["ReticleDetailLink"].Text) + "'); return false;");
 
                         ImageButton imgReticleWebLink = (ImageButton)item["ReticleWebLinkColumnButton"].Controls[0];
-                        imgReticleWebLink.Attributes.Add("onclick", "ReticleWebLinkButtonClick('" + item["ReticleWebLink"].Text + "'); return false;");
+                        imgReticleWebLink.Attributes.Add("onclick", "ReticleWebLinkButtonClick('" + HttpUtility.JavaScriptStringEncode(item["ReticleWebLink"].Text) + "'); return false;");
                     }
                 }
             }

@@ -67,7 +67,7 @@ namespace Belvalia.Tests
             Browser b = List("Reticles", "ReticleGrid");
             b.Post(submit: "$AddReticleButton");
             var fields = Fields("$ReticleNameText", "", "$ReticleDetailLinkText", "http://example.com/d",
-                "$ReticleWebLinkText", "http://example.com/w", "$RhoText", "1.5", "$ShiText", "2.25");
+                "$ReticleWebLinkText", "http://example.com/o'neil", "$RhoText", "1.5", "$ShiText", "2.25");
             b.Post(fields, "$ReticleUpdateButton");
             Assert.Contains(RuleMessages.Reticles_ReticleNameRequired, Text(b));
 
@@ -76,6 +76,7 @@ namespace Belvalia.Tests
             ShowAll(b, "ReticleGrid");
             string id = RowId(b, reticle), image = Browser.Admin + "/Uploads/Reticles/" + id + "/Image/";
             Assert.Contains("ReticleImageButtonClick(&#39;" + image + "first.png&#39;)", Row(b, reticle));
+            Assert.Contains("ReticleWebLinkButtonClick(&#39;http://example.com/o\\u0027neil&#39;)", Row(b, reticle));
             Assert.True(Served(image + "first.png"));
 
             b.Post(Fields("SelectedReticleIdHidden", id, "PageEventHidden", "Edit"));
