@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Belvalia.BusinessLayer;
@@ -644,15 +645,14 @@ namespace Belvalia.Administration
                     linkButton = (ImageButton)dataItem["ReticleImageColumnButton"].Controls[0];
                     // The image path is built from the hidden ReticleId and ReticleImage cells, so
                     // both columns must stay in the reticle table even though they are not shown.
-                    // Cell text is placed inside a quoted script argument as it stands, so a value
-                    // holding a quote changes the generated script.
-                    linkButton.Attributes.Add("onclick", "ReticleImageButtonClick('" + SecureBase.GetSecureBase() + "/Uploads/Reticles/" + dataItem["ReticleId"].Text + "/Image/" + dataItem["ReticleImage"].Text + "'); return false;");
+                    // Cell text is escaped before it is placed inside a quoted script argument.
+                    linkButton.Attributes.Add("onclick", "ReticleImageButtonClick('" + SecureBase.GetSecureBase() + "/Uploads/Reticles/" + dataItem["ReticleId"].Text + "/Image/" + HttpUtility.JavaScriptStringEncode(dataItem["ReticleImage"].Text) + "'); return false;");
                     linkButton = (ImageButton)dataItem["ReticleDetailLinkColumnButton"].Controls[0];
                     // ReticleDetailLink is read from a hidden bound column; removing that column
                     // or renaming its DataField breaks this lookup by name.
-                    linkButton.Attributes.Add("onclick", "ReticleWebLinkButtonClick('" + dataItem["ReticleDetailLink"].Text + "'); return false;");
+                    linkButton.Attributes.Add("onclick", "ReticleWebLinkButtonClick('" + HttpUtility.JavaScriptStringEncode(dataItem["ReticleDetailLink"].Text) + "'); return false;");
                     linkButton = (ImageButton)dataItem["ReticleWebLinkColumnButton"].Controls[0];
-                    linkButton.Attributes.Add("onclick", "ReticleWebLinkButtonClick('" + dataItem["ReticleWebLink"].Text + "'); return false;");
+                    linkButton.Attributes.Add("onclick", "ReticleWebLinkButtonClick('" + HttpUtility.JavaScriptStringEncode(dataItem["ReticleWebLink"].Text) + "'); return false;");
                 }
                 else
                 {
@@ -673,7 +673,7 @@ namespace Belvalia.Administration
                     // ScopeWebLink is read from the hidden bound column, so that column must stay
                     // in the master table even though it is never displayed.
                     linkButton.Attributes.Add("onclick",
-                        "ScopeWebLinkButtonClick('" + dataItem["ScopeWebLink"].Text + "'); return false;");
+                        "ScopeWebLinkButtonClick('" + HttpUtility.JavaScriptStringEncode(dataItem["ScopeWebLink"].Text) + "'); return false;");
                 }
             }
         }
