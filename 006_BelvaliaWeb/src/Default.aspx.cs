@@ -245,6 +245,8 @@ namespace Belvalia.Web
          encryptedFat = System.Web.Security.FormsAuthentication.Encrypt(fat);
 
          System.Web.HttpCookie formCookie = new System.Web.HttpCookie(System.Web.Security.FormsAuthentication.FormsCookieName, encryptedFat);
+         formCookie.Secure = System.Web.Security.FormsAuthentication.RequireSSL;
+         formCookie.HttpOnly = true;
 
          this.Response.Cookies.Add(formCookie);
 

@@ -269,6 +269,7 @@ namespace Belvalia.Web
             }
 
             ck.Secure = FormsAuthentication.RequireSSL;
+            ck.HttpOnly = true;
 
             if (FormsAuthentication.CookieDomain != null)
             {
