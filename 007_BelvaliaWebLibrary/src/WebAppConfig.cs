@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Specialized;
 using System.Configuration;
+using System.Reflection;
 using System.Web;
 using System.Web.Security;
 using System.Web.Configuration;
@@ -34,7 +36,7 @@ namespace Belvalia.WebLibrary
             {
                 // This changes the in-memory settings collection only and is not written back to
                 // web.config.
-                ConfigurationManager.AppSettings["EmailHost"] = value;
+                SetAppSetting("EmailHost", value);
             }
         }
 
@@ -47,7 +49,7 @@ namespace Belvalia.WebLibrary
 
             set
             {
-                ConfigurationManager.AppSettings["EmailFrom"] = value;
+                SetAppSetting("EmailFrom", value);
             }
         }
 
@@ -60,7 +62,22 @@ namespace Belvalia.WebLibrary
 
             set
             {
-                ConfigurationManager.AppSettings["ValidationKey"] = value;
+                SetAppSetting("ValidationKey", value);
+            }
+        }
+
+        private static void SetAppSetting(String key, String value)
+        {
+            NameValueCollection settings = ConfigurationManager.AppSettings;
+            PropertyInfo readOnly = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic);
+            readOnly.SetValue(settings, false, null);
+            try
+            {
+                settings[key] = value;
+            }
+            finally
+            {
+                readOnly.SetValue(settings, true, null);
             }
         }
 
