@@ -145,7 +145,7 @@ namespace Belvalia.BusinessLayer
             reticle = Belvalia.DataLayer.Reticles.GetReticleByReticleName(reticleName);
             if (reticle != null)
             {
-                if (reticle.ReticleTypeId == reticleTypeId)
+                if (reticle.ReticleTypeId == reticleTypeId || ReticleNameExistsForType(reticleName, reticleTypeId, 0))
                 {
                     throw new ValidationException(ApplicationMessages.Reticles_ReticleAlreadyExists);
                 }
@@ -519,9 +519,9 @@ namespace Belvalia.BusinessLayer
             reticle = Belvalia.DataLayer.Reticles.GetReticleByReticleName(reticleName);
             if (reticle != null)
             {
-                if (reticle.ReticleId != reticleId)
+                if (reticle.ReticleId != reticleId || ReticleNameExistsForType(reticleName, reticleTypeId, reticleId))
                 {
-                    if (reticle.ReticleTypeId == reticleTypeId)
+                    if (reticle.ReticleTypeId == reticleTypeId || ReticleNameExistsForType(reticleName, reticleTypeId, reticleId))
                     {
                         throw new ValidationException(ApplicationMessages.Reticles_ReticleAlreadyExists);
                     }
@@ -854,6 +854,28 @@ namespace Belvalia.BusinessLayer
             // The comparison ignores case, as Windows paths do. The length test rejects the folder
             // itself, so "...\Image\" with an empty file name returns false.
             return file.StartsWith(folder, StringComparison.OrdinalIgnoreCase) && file.Length > folder.Length;
+        }
+
+        /// <summary>
+        /// Checks whether another reticle of the given type already uses the given name
+        /// </summary>
+        /// <param name="reticleName">Name of the reticle</param>
+        /// <param name="reticleTypeId">Id of the reticle type</param>
+        /// <param name="excludedReticleId">Id of a reticle to ignore</param>
+        /// <returns>True if such a reticle exists</returns>
+        private static bool ReticleNameExistsForType(string reticleName, Int64 reticleTypeId, Int64 excludedReticleId)
+        {
+            foreach (Reticle existingReticle in Belvalia.DataLayer.Reticles.GetAllReticles())
+            {
+                if (existingReticle.ReticleId != excludedReticleId
+                    && existingReticle.ReticleTypeId == reticleTypeId
+                    && string.Equals(existingReticle.ReticleName, reticleName, StringComparison.OrdinalIgnoreCase))
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
         #endregion
     }

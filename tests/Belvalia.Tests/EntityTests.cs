@@ -104,6 +104,12 @@ namespace Belvalia.Tests
             var refused = Assert.Throws<ValidationException>(() => NewReticle(name, 1));
             Assert.Equal(Messages.Reticles_ReticleAlreadyExists, refused.Message);
 
+            // The name lookup finds the first reticle, of type 1, yet type 2 now holds the name too.
+            long otherType = NewReticle(name, 2);
+            Assert.Throws<ValidationException>(() => NewReticle(name, 2));
+            Assert.Throws<ValidationException>(() => BusinessLayer.Reticles.UpdateReticle(reticleId, name, "cross.png", null, "http://example.com/d", "http://example.com/w", 2, 1.5m, 2.5m, Uploads));
+            Assert.True(BusinessLayer.Reticles.DeleteReticle(otherType, Uploads));
+
             var reticle = BusinessLayer.Reticles.GetReticleByReticleId(reticleId);
             Assert.Equal("Velocity 600", reticle.ReticleTypeTitle);
             Assert.True(BusinessLayer.Reticles.UpdateReticle(reticleId, name, "cross.png", null, "http://example.com/d", "http://example.com/w", 2, 1.5m, 2.5m, Uploads));
