@@ -850,7 +850,7 @@ namespace Belvalia.ReticleCalculator
             string reticleImageLink = "<img src=" + '"' + ConfigurationManager.AppSettings["UploadLocation"] + "/Uploads/Reticles/" + reticleId + "/Image/" + aReticle.ReticleImage + '"' + " />";
             Image600Link.Text = "<a target=" + '"' + "_blank" + '"' + " href=" + '"' + aReticle.ReticleDetailLink + '"' + ">" + reticleImageLink + "</a>";
             DetailLink600.NavigateUrl = aReticle.ReticleDetailLink;
-            Detail600Button.OnClientClick = "window.open('" + aReticle.ReticleWebLink + "');return false;";
+            Detail600Button.OnClientClick = "window.open('" + HttpUtility.JavaScriptStringEncode(aReticle.ReticleWebLink) + "');return false;";
             // A zero of 0 or less leaves the text empty instead of showing a non-positive
             // distance. The format "####.####" drops trailing zeros, so 312.5 shows as "312.5".
             if (_Recticle600Match.OptimumReticle600Zero > 0)
@@ -967,7 +967,7 @@ namespace Belvalia.ReticleCalculator
             string reticleImageLink = "<img src=" + '"' + ConfigurationManager.AppSettings["UploadLocation"] + "/Uploads/Reticles/" + reticleId + "/Image/" + aReticle.ReticleImage + '"' + " />";
             Image1000Link.Text = "<a target=" + '"' + "_blank" + '"' + " href=" + '"' + aReticle.ReticleDetailLink + '"' + ">" + reticleImageLink + "</a>";
             DetailLink1000.NavigateUrl = aReticle.ReticleDetailLink;
-            Detail1000Button.OnClientClick = "window.open('" + aReticle.ReticleWebLink + "');return false;";
+            Detail1000Button.OnClientClick = "window.open('" + HttpUtility.JavaScriptStringEncode(aReticle.ReticleWebLink) + "');return false;";
             // Only a positive 1000 zero is shown, using the same format as the 600 text.
             if (_Recticle1000Match.OptimumReticle1000Zero > 0)
             {
