@@ -198,8 +198,8 @@ namespace Belvalia.Administration
 					_BulletSource = Server.HtmlDecode(objBullet.BulletSource);
 
 					this.ManufacturerCombo.Text = Server.HtmlDecode(objBullet.ManufacturerName);
-					this.BulletTypeCombo.Text = objBullet.BulletType;
-					this.BulletSourceCombo.Text = objBullet.BulletSource;
+					this.BulletTypeCombo.Text = _BulletType;
+					this.BulletSourceCombo.Text = _BulletSource;
 					this.BulletCaliberText.Value = (double)objBullet.BulletCaliber;
 					this.BulletWeightText.Value = (double)objBullet.BulletWeight;
 					this.G1BallisticCoefficientText.Value = (double)objBullet.G1BallisticCoefficient;
