@@ -37,11 +37,11 @@ build() {
   flock 9
   dotnet build Belvalia.slnx -c Release -v q -nologo
   rm -rf "$OUT"; mkdir -p "$OUT"
-  site admin 006_BelvaliaWeb ""
-  site admin 001_BelvaliaAdministration Administration
-  site admin 002_BelvaliaMain Main
-  site admin 011_BelvaliaControls Controls
-  site calculator 005_BelvaliaReticleCalculator ""
+  site admin Belvalia.Web ""
+  site admin Belvalia.Administration Administration
+  site admin Belvalia.Main Main
+  site admin Belvalia.Controls Controls
+  site calculator Belvalia.ReticleCalculator ""
   # jQuery UI, with the jQuery it needs, from the npm registry
   if [ -d "$OUT/admin/Main/Scripts" ]; then
     npm install --no-save --no-audit --no-fund --prefix "$OUT/npm" jquery@3 jquery-ui@1 >/dev/null
