@@ -252,7 +252,7 @@ namespace Belvalia.Web
 
          CustomPrincipal principal = null;
 
-         principal = new CustomPrincipal((IIdentity)id, roles);
+         principal = new CustomPrincipal(id, roles);
 
          Context.User = principal;
 
