@@ -37,7 +37,7 @@ namespace Belvalia.ReticleCalculator {
 			// entered stands in for altitude.
 			oAtmosphere.Calc (0, pressure, temperature, humidity, 4);
 
-			double? dblDensityAlt = oAtmosphere.GetDensity (); // Get Density Altitude in ft
+			double? dblDensityAlt = oAtmosphere.GetDensityAltitude (); // Get Density Altitude in ft
 			// A null result from the calculator is shown as 0 rather than failing the page.
 			if (dblDensityAlt == null) {
 				return 0;

@@ -23,9 +23,9 @@ namespace Belvalia.Tests
         {
             var atmosphere = new Belvalia.Reticle.Atmosphere();
             atmosphere.Calc(0, 24.00, 95, 20, 4);
-            Assert.InRange(atmosphere.GetDensity().Value, 9600, 9750);
+            Assert.InRange(atmosphere.GetDensityAltitude().Value, 9600, 9750);
             atmosphere.Calc(0, 29.92, 59, 0, 4);
-            Assert.InRange(atmosphere.GetDensity().Value, 0, 30);
+            Assert.InRange(atmosphere.GetDensityAltitude().Value, 0, 30);
             atmosphere.Calc(2500, 29.92, 50, 50, 3);
             Assert.InRange(atmosphere.GetDensityAltitude().Value, 2530, 2630);
 

@@ -3,9 +3,7 @@ using Belvalia.ReticleCalculator.Classes;
 namespace Belvalia.Reticle
 {
     /// <summary>
-    /// Density altitude in feet for the confirm page. Both getters return the density altitude
-    /// worked out by the last Calc; GetDensity is read after mode 4 and GetDensityAltitude after
-    /// mode 3.
+    /// Density altitude in feet for the confirm page, worked out by the last Calc.
     /// </summary>
     public class Atmosphere
     {
@@ -31,15 +29,7 @@ namespace Belvalia.Reticle
         }
 
         /// <summary>
-        /// Density altitude in feet (not a density) after Calc in mode 4, or null.
-        /// </summary>
-        public double? GetDensity()
-        {
-            return _DensityAltitude;
-        }
-
-        /// <summary>
-        /// Density altitude in feet after Calc in mode 3, or null.
+        /// Density altitude in feet after Calc, or null.
         /// </summary>
         public double? GetDensityAltitude()
         {
