@@ -61,8 +61,8 @@ namespace Belvalia.Tests
         public void FactoryAmmunitionInMeasuredAirWarnsWhenTheClosestReticleIsOffByMoreThanHalfAMoa()
         {
             var air = new DensityAltitude();
-            air.GetDensityAltitudeWithInput(0, 24.00, 95, 20, 1);
-            double density = air.GetDensityAltitude().Value;
+            air.GetDensityWithInput(0, 24.00, 95, 20, 1);
+            double density = air.GetDensity().Value;
             using (var data = new TestData())
             {
                 // G1 0.3911 at 2611 f/s in 95 F, 24.00 Hg, 20 %; the 1000 reticle's 1000 yard mark is

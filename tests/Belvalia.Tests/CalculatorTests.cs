@@ -30,10 +30,10 @@ namespace Belvalia.Tests
             Assert.InRange(atmosphere.GetDensityAltitude().Value, 2530, 2630);
 
             var density = new DensityAltitude();
-            density.GetDensityAltitudeWithInput(0, 24.00, 95, 20, 1);
-            Assert.InRange(density.GetDensityAltitude().Value, 0.001773, 0.001774);
-            density.GetDensityAltitudeWithInput(2565, 0, 0, 0, 2);
-            Assert.InRange(density.GetDensityAltitude().Value, 0.0022030, 0.0022040);
+            density.GetDensityWithInput(0, 24.00, 95, 20, 1);
+            Assert.InRange(density.GetDensity().Value, 0.001773, 0.001774);
+            density.GetDensityWithInput(2565, 0, 0, 0, 2);
+            Assert.InRange(density.GetDensity().Value, 0.0022030, 0.0022040);
         }
 
         [Fact]
@@ -74,8 +74,8 @@ namespace Belvalia.Tests
         public void TheVelocity1000ReticleWhoseMarksFitTheG7DropsInTheMeasuredAirIsChosen()
         {
             var air = new DensityAltitude();
-            air.GetDensityAltitudeWithInput(0, 24.00, 95, 20, 1);
-            double density = air.GetDensityAltitude().Value;
+            air.GetDensityWithInput(0, 24.00, 95, 20, 1);
+            double density = air.GetDensity().Value;
             using (var reticles = new TestReticles())
             {
                 reticles.Add(1, Ranges600, r => 0);
