@@ -601,9 +601,10 @@ namespace Belvalia.BusinessLayer
                                 throw new ValidationException(ApplicationMessages.Reticles_ReticleImageFileWrongType);
                             }
 
-                            // The old file is removed only when the name changed. Uploading under
-                            // the same name overwrites the file through SaveAs instead.
-                            if (oldReticleImage != tReticleImage)
+                            // The old file is removed only when a file is uploaded under another
+                            // name. Uploading under the same name overwrites the file through SaveAs
+                            // instead.
+                            if (imageFile != null && oldReticleImage != tReticleImage)
                             {
                                 string deleteFilePath = string.Empty;
 
@@ -617,7 +618,7 @@ namespace Belvalia.BusinessLayer
                             }
 
                             // A new name with no uploaded file only renames the reference in the
-                            // database, and no file is written.
+                            // database: no file is written and the old one stays.
                             if (imageFile != null)
                             {
                                 // Save uploaded image

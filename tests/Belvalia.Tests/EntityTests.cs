@@ -114,8 +114,15 @@ namespace Belvalia.Tests
             Assert.Equal("Velocity 600", reticle.ReticleTypeTitle);
             Assert.True(BusinessLayer.Reticles.UpdateReticle(reticleId, name, "cross.png", null, "http://example.com/d", "http://example.com/w", 2, 1.5m, 2.5m, Uploads));
             Assert.Equal(2, BusinessLayer.Reticles.GetReticleByReticleId(reticleId).ReticleTypeId);
+
+            // A new image name with no uploaded file keeps the stored image.
+            string site = Uploads + Path.DirectorySeparatorChar, image = site + @"Uploads\Reticles\" + reticleId + @"\Image\";
+            Directory.CreateDirectory(image);
+            File.WriteAllBytes(image + "cross.png", new byte[1]);
+            Assert.True(BusinessLayer.Reticles.UpdateReticle(reticleId, name, "renamed.png", null, "http://example.com/d", "http://example.com/w", 2, 1.5m, 2.5m, site));
+            Assert.True(File.Exists(image + "cross.png"));
             Assert.Equal(0, DataLayer.Reticles.DeleteReticle(reticleId, reticle.TimeModified));
-            Assert.True(BusinessLayer.Reticles.DeleteReticle(reticleId, Uploads));
+            Assert.True(BusinessLayer.Reticles.DeleteReticle(reticleId, site));
             Assert.Null(BusinessLayer.Reticles.GetReticleByReticleId(reticleId));
         }
 
