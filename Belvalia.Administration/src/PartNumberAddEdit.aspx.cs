@@ -290,14 +290,18 @@ namespace Belvalia.Administration
 			String description = String.Empty;
 			bool partNumberUpdated = false;
 
-			// Converting an empty SelectedValue throws a FormatException, which the
-			// ValidationException handler below does not catch.
-			scopeId = Convert.ToInt64(
+			// An empty SelectedValue leaves the id at 0, which the business layer refuses with a
+			// validation message.
+			long.TryParse(
 				this.ScopeCombo.SelectedValue,
-				CultureInfo.InvariantCulture);
-			reticleId = Convert.ToInt64(
+				NumberStyles.Integer,
+				CultureInfo.InvariantCulture,
+				out scopeId);
+			long.TryParse(
 				this.ReticleCombo.SelectedValue,
-				CultureInfo.InvariantCulture);
+				NumberStyles.Integer,
+				CultureInfo.InvariantCulture,
+				out reticleId);
 			// Trimmed values are saved; MaxLength on the text boxes limits only what the browser
 			// sends.
 			partNumber = this.PartNumberText.Text.Trim();
@@ -426,12 +430,15 @@ namespace Belvalia.Administration
 					LoadPartNumberData();
 				}
 				LoadScopes();
-				// Reticles follow whatever scope is now selected; with an empty scope list this
-				// conversion fails.
-				_ScopeId = Convert.ToInt64(
-					this.ScopeCombo.SelectedValue,
-					CultureInfo.InvariantCulture);
-				LoadReticles(_ScopeId);
+				// Reticles follow whatever scope is now selected; with an empty scope list there
+				// are none to load.
+				if (this.ScopeCombo.Items.Count > 0)
+				{
+					_ScopeId = Convert.ToInt64(
+						this.ScopeCombo.SelectedValue,
+						CultureInfo.InvariantCulture);
+					LoadReticles(_ScopeId);
+				}
 			}
 			else
 			{

@@ -232,8 +232,9 @@ namespace Belvalia.Administration
             decimal decBallisticDrop = 0;
             bool blnState = false;
 
-            // Get the selected reticle Id
-            luReticleId = Convert.ToInt64(ReticleCombo.SelectedValue, CultureInfo.InvariantCulture);
+            // Get the selected reticle Id; with no reticles listed it stays 0, which the business
+            // layer refuses.
+            long.TryParse(ReticleCombo.SelectedValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out luReticleId);
 
             if (RangeText.Value != null)
             {
@@ -343,8 +344,9 @@ namespace Belvalia.Administration
             // Get any necessary information on the first time in
             if ((!IsPostBack))
             {
-                // Get the information from the session
-                _ReticleId = Convert.ToInt64(Session["TableId2"], CultureInfo.InvariantCulture);
+                // Get the information from the session; the list page leaves it empty when no
+                // reticles exist, which reads as 0.
+                long.TryParse(Convert.ToString(Session["TableId2"], CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out _ReticleId);
 
                 // Set the default range and ballisticdrop
                 RangeText.Value = 0;

@@ -114,7 +114,11 @@ namespace Belvalia.Administration
         {
             IList<Belvalia.ModelLayer.Models.ReticleRange> reticleRanges = null;
 
-            reticleRanges = Belvalia.BusinessLayer.ReticleRanges.GetReticleRangesForReticle(_SelectedReticleId);
+            // With no reticle to show, the list stays null and gets the not-found message.
+            if (_SelectedReticleId > 0)
+            {
+                reticleRanges = Belvalia.BusinessLayer.ReticleRanges.GetReticleRangesForReticle(_SelectedReticleId);
+            }
 
             // The true branch is for NeedDataSource, where the grid binds by itself. Calling
             // Rebind or changing labels there is not wanted.
@@ -602,8 +606,8 @@ namespace Belvalia.Administration
             }
 
             // The id is taken from the combo, so it is always one that is listed, whatever value
-            // came from the session.
-            _SelectedReticleId = Convert.ToInt64(ReticleCombo.SelectedValue, CultureInfo.InvariantCulture);
+            // came from the session. With no reticles listed it is 0.
+            long.TryParse(ReticleCombo.SelectedValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out _SelectedReticleId);
         }
 
         #endregion

@@ -96,8 +96,15 @@ namespace Belvalia.Tests
         public void RangesAreManagedForTheReticleChosenOnTheListPage()
         {
             string reticle = "Range reticle " + Run;
-            long reticleId = NewReticle(reticle);
+            // With no reticle yet the page opens, and an added range is refused for want of one.
             Browser b = List("ReticleRanges", null);
+            Assert.Contains(PageMessages.ReticleRanges_ReticleRangesNotFoundMessage, Text(b));
+            b.Post(submit: "$AddReticleRangeButton");
+            b.Post(Fields("$RangeText", "300", "$BallisticDropText", "-2.5"), "$UpdateButton");
+            Assert.Contains(RuleMessages.Reticles_ReticleIdRequired, Text(b));
+
+            long reticleId = NewReticle(reticle);
+            b = List("ReticleRanges", null);
             b.Post(Fields("$ReticleCombo", reticleId.ToString()), target: "ctl00$MainTopContent$ReticleCombo");
             b.Post(submit: "$AddReticleRangeButton");
             b.Post(Fields("$RangeText", "300", "$BallisticDropText", "-2.5"), "$UpdateButton");
@@ -124,13 +131,19 @@ namespace Belvalia.Tests
         public void PartNumbersJoinAScopeAndAReticleAndKeepTheScopeFromDeletion()
         {
             string reticle = "Part reticle " + Run, part = "PN " + Run;
+            // With no scope yet the add page opens, and a part number is refused for want of one.
+            Browser b = List("PartNumbers", "PartNumberGrid");
+            b.Post(submit: "$AddPartNumberButton");
+            b.Post(Fields("$PartNumberText", part, "$DescriptionText", "No scope"), "$UpdateButton");
+            Assert.Contains(RuleMessages.Scopes_ScopeIdRequired, Text(b));
+
             long reticleId = NewReticle(reticle);
             long[] scopes = new[] { "Part scope A " + Run, "Part scope B " + Run }.Select(name =>
             {
                 Assert.True(BusinessLayer.Scopes.InsertScope(name, "http://example.com", new ArrayList { reticleId }));
                 return BusinessLayer.Scopes.GetScopeByScopeName(name, false).ScopeId;
             }).ToArray();
-            Browser b = List("PartNumbers", "PartNumberGrid");
+            b = List("PartNumbers", "PartNumberGrid");
             b.Post(submit: "$AddPartNumberButton");
             b.Post(Fields("$ScopeCombo", scopes[1].ToString()), target: "ctl00$MainStandardFormContent$ScopeCombo");
             b.Post(Fields("$PartNumberText", "", "$DescriptionText", "Scope B with reticle"), "$UpdateButton");
